@@ -8,7 +8,6 @@ using Aspose.Email.Mapi;
 using Aspose.Email.Storage.Pst;
 using Aspose.Email;
 using Aspose.Email.Clients.Imap;
-using Aspose.Email.Clients;
 
 namespace ZimbraConverterWizard
 {
@@ -31,9 +30,9 @@ namespace ZimbraConverterWizard
 
                 DateTime todaysDate = System.DateTime.Now;
 
-                // "hh" is a 12-hour clock with no AM/PM marker, so 14:05:09 and 02:05:09 on the
-                // same day give the same name; ExistFolder then reuses that folder.
-                String timeStamp = todaysDate.ToString("yyyy_MM_dd_hh_mm_ss");
+                // "HH" is a 24-hour clock, so 14:05:09 and 02:05:09 on the same day give
+                // different names.
+                String timeStamp = todaysDate.ToString("yyyy_MM_dd_HH_mm_ss");
                 string topLvlFolderName = string.Empty;
                 topLvlFolderName = "YahooConv" + "_" + timeStamp;
                 // The text box carries the top-level folder name to ConvertMboxFiles, which reads
@@ -184,7 +183,7 @@ namespace ZimbraConverterWizard
 				{
 					DateTime todaysDate = System.DateTime.Now;
 
-					timeStamp = todaysDate.ToString("yyyy_MM_dd_hh_mm_ss");
+					timeStamp = todaysDate.ToString("yyyy_MM_dd_HH_mm_ss");
 
 					String finalpathDirectory = outputFolderDialog.SelectedPath;
 
@@ -203,7 +202,7 @@ namespace ZimbraConverterWizard
 				{
 					DateTime todaysDate = System.DateTime.Now;
 
-					timeStamp = todaysDate.ToString("yyyy_MM_dd_hh_mm_ss");
+					timeStamp = todaysDate.ToString("yyyy_MM_dd_HH_mm_ss");
 
 					exportPathDirCSV = @"Outlook" + timeStamp;
 
@@ -221,7 +220,7 @@ namespace ZimbraConverterWizard
 					{
 						DateTime todaysDate = System.DateTime.Now;
 
-						timeStamp = todaysDate.ToString("yyyy_MM_dd_hh_mm_ss");
+						timeStamp = todaysDate.ToString("yyyy_MM_dd_HH_mm_ss");
 
 						exportPathDirCSV = @"Outlook" + timeStamp;
 
@@ -392,9 +391,9 @@ namespace ZimbraConverterWizard
 
 						string uName = string.Empty;
 						// uName is the file name with its last four characters dropped, so
-						// "D:\mail\Work.mbx" gives "Work". Without a backslash it stays empty and
-						// the path ends in "/".
-						int lastSlash = srcMboxFiles[i].ToString().LastIndexOf('\\');
+						// "D:\mail\Work.mbx" gives "Work". Without a directory separator it stays
+						// empty and the path ends in "/".
+						int lastSlash = srcMboxFiles[i].ToString().LastIndexOf(Path.DirectorySeparatorChar);
 						if (lastSlash != -1)
 						{
 							uName = srcMboxFiles[i].ToString().Substring(lastSlash + 1);

@@ -4,7 +4,7 @@ using System.Diagnostics;
 using System.IO;
 using System.Windows.Forms;
 using SharpCompress.Common;
-using SharpCompress.Reader;
+using SharpCompress.Readers;
 using Aspose.Email;
 using Aspose.Email.Mapi;
 using Aspose.Email.Clients.Imap;
@@ -74,7 +74,7 @@ namespace ZimbraConverterWizard
                 {
                     try
                     {
-                        add("File Path : " + strTreePath);
+                        AppendLog("File Path : " + strTreePath);
                     }
                     catch { }
 
@@ -84,7 +84,7 @@ namespace ZimbraConverterWizard
                         // Opens the archive forward-only, so each entry can be written out only
                         // while it is the current entry. That is why every entry is copied to a
                         // temp file before any decision about it is made.
-                        IReader reader = ReaderFactory.Open(fStreem, SharpCompress.Common.Options.KeepStreamsOpen);
+                        IReader reader = ReaderFactory.Open(fStreem, new ReaderOptions { LeaveStreamOpen = true });
                         bool bMIMEForamt = false;
                         string strMimeContent = string.Empty;
                         string strFolderNameContact = string.Empty;
@@ -106,7 +106,7 @@ namespace ZimbraConverterWizard
                             {
                                 // Checked at the top of each entry so that a stop request ends the
                                 // loop before any more files are written.
-                                if (this.c3b9e9c42b263c9335dcc21e6e7936bf4)
+                                if (this.isProcessing)
                                     break;
 
                                 iEntryCounter = iEntryCounter + 1;
@@ -115,8 +115,8 @@ namespace ZimbraConverterWizard
                                 objextraTask = null;
                                 // Cleared for each entry so that a type 15 result reads only a
                                 // task produced for this entry.
-                                if (this.c51ac6a77b1e76123709b470bba1740bb.Count > 0)
-                                    this.c51ac6a77b1e76123709b470bba1740bb.Clear();
+                                if (this.importedTasks.Count > 0)
+                                    this.importedTasks.Clear();
 
                                 string currentFile = string.Empty;
                                 try
@@ -125,13 +125,13 @@ namespace ZimbraConverterWizard
                                     // and then used as the path of the next entry in place of that
                                     // entry's own path. The continue keeps it out of the folder
                                     // matching below.
-                                    if (reader.Entry.FilePath.ToLower().EndsWith(".mbox"))
+                                    if (reader.Entry.Key.ToLower().EndsWith(".mbox"))
                                     {
                                         currentFile = strLocaltmpPath + "//MIMEFormat" + ".mime";
                                         if (System.IO.File.Exists(currentFile))
                                             System.IO.File.Delete(currentFile);
 
-                                        reader.WriteEntryToFile(currentFile, SharpCompress.Common.ExtractOptions.Overwrite);
+                                        reader.WriteEntryToFile(currentFile, new SharpCompress.Common.ExtractionOptions { Overwrite = true });
                                         if (System.IO.File.Exists(currentFile))
                                         {
                                             bMIMEForamt = true;
@@ -151,7 +151,7 @@ namespace ZimbraConverterWizard
                                 string strEntryFile = string.Empty;
                                 try
                                 {
-                                    strFolderPath = reader.Entry.FilePath;
+                                    strFolderPath = reader.Entry.Key;
 
                                     if (bMIMEForamt)
                                     {
@@ -174,12 +174,12 @@ namespace ZimbraConverterWizard
                                         strEntryFile = strLocaltmpPath + "//TmpEntry" + iEntryCounter.ToString() + ".mime";
                                         if (System.IO.File.Exists(strEntryFile))
                                             System.IO.File.Delete(strEntryFile);
-                                        reader.WriteEntryToFile(strEntryFile, SharpCompress.Common.ExtractOptions.Overwrite);
+                                        reader.WriteEntryToFile(strEntryFile, new SharpCompress.Common.ExtractionOptions { Overwrite = true });
                                     }
                                     catch { }
 
                                     // A .mime entry names the folder of the item that follows it.
-                                    // GetMessageType reports the real folder through
+                                    // ReadFileSettings reports the real folder through
                                     // strLastFolder. For type 8 the leading '/' and the last
                                     // segment are cut, so "/Contacts/x" becomes "Contacts".
                                     if (strFolder.ToLower().EndsWith(".mime"))
@@ -201,7 +201,7 @@ namespace ZimbraConverterWizard
                                                 if (System.IO.File.Exists(tempFileNew))
                                                     System.IO.File.Delete(tempFileNew);
                                                 System.IO.File.Copy(strEntryFile, tempFileNew, true);
-                                                iAttachedType = GetMessageType(tempFileNew, ref strLastFolder, ref strAttachFileName);
+                                                iAttachedType = ReadFileSettings(tempFileNew, ref strLastFolder, ref strAttachFileName);
 
                                                 if (iAttachedType == 8)
                                                 {
@@ -290,11 +290,10 @@ namespace ZimbraConverterWizard
                                         }
 
                                         //For Import- Export & Sub- Folder issue
-                                        string tmpStrFolderPath = tmpCompleteParentPath + "//";
+                                        string tmpStrFolderPath = tmpCompleteParentPath + "\\";
                                         // Matches entries in subfolders of a selected path. The
-                                        // prefix adds "//" after the path, while entry paths use
-                                        // '\' by this point, so whether this matches depends on
-                                        // how ListSelectedPath is written.
+                                        // prefix adds '\' after the path, as entry paths use '\'
+                                        // by this point.
                                         if (strFolderPath.IndexOf(tmpStrFolderPath, 0) == 0)
                                         {
                                             CreateTask = false;
@@ -358,9 +357,9 @@ namespace ZimbraConverterWizard
                                     // Asks what kind of item the plain entry is. Type 8 means
                                     // entries that follow are contact attachments and should be
                                     // merged into a message. Type 15 means a task was placed in
-                                    // c51ac6a77b1e76123709b470bba1740bb, and that task alone
+                                    // importedTasks, and that task alone
                                     // triggers the import block.
-                                    int tmpImportType = MIMEAppintTaskContact(currentFile, ref strFolderNameContact, ref strLocalFolderName, ref strMailFrom);
+                                    int tmpImportType = ImportTasks(currentFile, ref strFolderNameContact, ref strLocalFolderName, ref strMailFrom);
                                     if (tmpImportType == 8)
                                     {
                                         if (strLocalFolderName.Length > 0)
@@ -376,7 +375,7 @@ namespace ZimbraConverterWizard
                                         // The list was cleared at the start of the entry, so index
                                         // 0 is the task made for this entry. If the list is empty
                                         // this throws, and the whole entry is abandoned.
-                                        objextraTask = this.c51ac6a77b1e76123709b470bba1740bb[0];
+                                        objextraTask = this.importedTasks[0];
                                     }
                                     else
                                     {
@@ -578,7 +577,7 @@ namespace ZimbraConverterWizard
                                         // break is legal here because this code sits directly
                                         // inside the while loop, so stopping leaves the entry
                                         // loop.
-                                        if (this.c3b9e9c42b263c9335dcc21e6e7936bf4)
+                                        if (this.isProcessing)
                                             break;
 
                                         bool bCanContinue = true;
@@ -685,8 +684,8 @@ namespace ZimbraConverterWizard
 
             try
             {
-                this.add("");
-                this.add("<---Mail Conversion Ended--->");
+                this.AppendLog("");
+                this.AppendLog("<---Mail Conversion Ended--->");
 
                 // Logs each selected folder relative to the archive as "path&count", where the
                 // count is the last server count recorded for that folder.
@@ -697,16 +696,18 @@ namespace ZimbraConverterWizard
 
                     if (tmpCompleteParentPath.Length > strTreePath.Length)
                     {
-                        if (tmpCompleteParentPath.IndexOf(strTreePath, 0) == 0)
+                        // Tree paths join their parts with '\', so they are compared with the
+                        // archive path in the system's form.
+                        if (tmpCompleteParentPath.Replace('\\', Path.DirectorySeparatorChar).IndexOf(strTreePath, 0) == 0)
                         {
                             tmpCompleteParentPath = tmpCompleteParentPath.Remove(0, strTreePath.Length + 1);
                             strCurrentFolder = tmpCompleteParentPath + "&" + tmpCounterValue;
-                            this.add(strCurrentFolder);
+                            this.AppendLog(strCurrentFolder);
                         }
                     }
                 }
 
-                this.add("");
+                this.AppendLog("");
             }
             catch { }
         }
@@ -739,18 +740,18 @@ namespace ZimbraConverterWizard
 
                 // While the worker object exists, closing is always refused. The worker is
                 // suspended only while the notice is shown, and it then resumes.
-                if (this.ce186a6211e273664b52f00f763847b91 != null)
+                if (this.workerThread != null)
                 {
-                    if (this.ce186a6211e273664b52f00f763847b91 != null)
-                        this.ce186a6211e273664b52f00f763847b91.Suspend();
+                    if (this.workerThread != null)
+                        this.workerThread.Suspend();
 
                     tmpStr = "Are you sure to stop the work and close the window?";
                     buttons = MessageBoxButtons.OK;
 
-                    result = MessageBox.Show(tmpStr, this.c6911473080ad3baea4c715710e36a996, buttons, MessageBoxIcon.Exclamation);
+                    result = MessageBox.Show(tmpStr, this.DialogTitle, buttons, MessageBoxIcon.Exclamation);
 
-                    if (this.ce186a6211e273664b52f00f763847b91 != null)
-                        this.ce186a6211e273664b52f00f763847b91.Resume();
+                    if (this.workerThread != null)
+                        this.workerThread.Resume();
 
                     e.Cancel = true;
                     return;
@@ -759,7 +760,7 @@ namespace ZimbraConverterWizard
                 tmpStr = "Are You Sure to Cancel the Process ?";
                 buttons = MessageBoxButtons.YesNo;
 
-                result = MessageBox.Show(tmpStr, this.c6911473080ad3baea4c715710e36a996, buttons, MessageBoxIcon.Question);
+                result = MessageBox.Show(tmpStr, this.DialogTitle, buttons, MessageBoxIcon.Question);
 
                 if (result == DialogResult.Yes)
                 {
@@ -784,17 +785,13 @@ namespace ZimbraConverterWizard
             catch { }
         }
 
-        private void MainWindow_Load(object sender, EventArgs e)
-        {
-        }
-
         private void btShowLogFile_Click(object sender, EventArgs e)
         {
             // The log viewer is looked for relative to the current working directory. Settings are
             // saved only after it exits, so this handler blocks the UI thread until then.
             if (File.Exists("LogViewer.exe"))
             {
-                Process ps = Process.Start("LogViewer.exe", this.c88762779cae381fe9b52f9312dcac37f);
+                Process ps = Process.Start("LogViewer.exe", this.outputDirectory);
                 ps.WaitForExit();
                 SaveRetensionTimeToXML();
                 SaveToXMLFile();
@@ -822,18 +819,18 @@ namespace ZimbraConverterWizard
             this.c5b9eedeedf2dfcda0d50050cf7b14dfe.Text = strSource + ".msg";
             // The first node added to an empty tree becomes the root and is selected. Every later
             // node goes under treeNodes.
-            if (c5b9eedeedf2dfcda0d50050cf7b14dfe != null && ceb1d492d4793c5aa288cb97539e22db6.Nodes.Count == 0)
+            if (c5b9eedeedf2dfcda0d50050cf7b14dfe != null && FolderTree.Nodes.Count == 0)
             {
-                c286fb48a3d47dc930a7ae8e9cd23252a = ceb1d492d4793c5aa288cb97539e22db6.Nodes.Add(strSource, strSource, iImage, yImage);
-                this.ceb1d492d4793c5aa288cb97539e22db6.SelectedNode =
-                    this.ceb1d492d4793c5aa288cb97539e22db6.Nodes[0];
-                this.ceb1d492d4793c5aa288cb97539e22db6.Focus();
+                LastAddedNode = FolderTree.Nodes.Add(strSource, strSource, iImage, yImage);
+                this.FolderTree.SelectedNode =
+                    this.FolderTree.Nodes[0];
+                this.FolderTree.Focus();
             }
             else
             {
-                c286fb48a3d47dc930a7ae8e9cd23252a = treeNodes.Nodes.Add(strSource, strSource, iImage, yImage);
+                LastAddedNode = treeNodes.Nodes.Add(strSource, strSource, iImage, yImage);
             }
-            ceb1d492d4793c5aa288cb97539e22db6.ExpandAll();
+            FolderTree.ExpandAll();
         }
     }
 }

@@ -1,5 +1,5 @@
 using SharpCompress.Common;
-using SharpCompress.Reader;
+using SharpCompress.Readers;
 using System;
 using System.ComponentModel;
 using System.Drawing;
@@ -41,9 +41,9 @@ namespace ZimbraConverterWizard
                     {
                         ArchiveCount++;
                         string szName = string.Empty;
-                        // This takes the file name after the last backslash. A path with no
-                        // backslash leaves the name empty.
-                        int lastPos = newDir.ToString().LastIndexOf('\\');
+                        // This takes the file name after the last directory separator. A path
+                        // with no separator leaves the name empty.
+                        int lastPos = newDir.ToString().LastIndexOf(Path.DirectorySeparatorChar);
                         if (lastPos != -1)
                         {
                             szName = newDir.ToString().Substring(lastPos + 1);
@@ -56,9 +56,9 @@ namespace ZimbraConverterWizard
                         {
                             using (Stream stream = File.OpenRead(newDir))
                             {
-                                // With KeepStreamsOpen the reader leaves the file stream open, and
+                                // With LeaveStreamOpen the reader leaves the file stream open, and
                                 // the enclosing using block closes it.
-                                var reader = SharpCompress.Reader.ReaderFactory.Open(stream, Options.KeepStreamsOpen);
+                                var reader = SharpCompress.Readers.ReaderFactory.Open(stream, new ReaderOptions { LeaveStreamOpen = true });
 
                                 bool conttinueSearch = false;
                                 string content = string.Empty;
@@ -73,14 +73,14 @@ namespace ZimbraConverterWizard
                                             break;
                                         try
                                         {
-                                            if (reader.Entry.FilePath.ToLower().EndsWith("index.llb.xml"))
+                                            if (reader.Entry.Key.ToLower().EndsWith("index.llb.xml"))
                                             {
                                                 // A single fixed temporary file is reused for every
                                                 // index entry, so it is deleted before each write.
                                                 string tempFile = zmf + "\\tempFile.xxx.txt";
                                                 if (File.Exists(tempFile))
                                                     File.Delete(tempFile);
-                                                reader.WriteEntryToFile(tempFile, ExtractOptions.Overwrite);
+                                                reader.WriteEntryToFile(tempFile, new ExtractionOptions { Overwrite = true });
                                                 if (File.Exists(tempFile))
                                                 {
                                                     // The flag is set only when the temporary file
@@ -103,7 +103,7 @@ namespace ZimbraConverterWizard
 
                                         try
                                         {
-                                            string szPath = reader.Entry.FilePath;
+                                            string szPath = reader.Entry.Key;
                                             // The text of the last extracted index entry replaces
                                             // the path of the next entry that reaches this step.
                                             // The flag is then cleared, so only that one entry is
@@ -119,7 +119,7 @@ namespace ZimbraConverterWizard
                                             {
                                                 AddPathNodes(szPath, myszMainNode, -1);
                                             }
-                                            else if (szPath.ToLower().EndsWith("%2Fi.msg"))
+                                            else if (szPath.ToLower().EndsWith("%2fi.msg"))
                                             {
                                                 string szId = "";
                                                 int iType = -1;
@@ -147,7 +147,7 @@ namespace ZimbraConverterWizard
                                                 {
                                                     if (tempFile.Length > 0)
                                                     {
-                                                        reader.WriteEntryToFile(tempFile, ExtractOptions.Overwrite);
+                                                        reader.WriteEntryToFile(tempFile, new ExtractionOptions { Overwrite = true });
                                                         iType = ReadFileSettings(tempFile, ref szFolderPath, ref szId);
                                                         // When iType is 8, the settings path has its leading
                                                         // '/' dropped and its last segment cut, so "/A/B/C"
@@ -210,7 +210,7 @@ namespace ZimbraConverterWizard
                 {
                     newDir = dirs[i];
                     string szName = string.Empty;
-                    int lastPos = newDir.ToString().LastIndexOf('\\');
+                    int lastPos = newDir.ToString().LastIndexOf(Path.DirectorySeparatorChar);
                     if (lastPos != -1)
                     {
                         szName = newDir.ToString().Substring(lastPos + 1);
@@ -389,7 +389,7 @@ namespace ZimbraConverterWizard
                         string m_szFolders = string.Empty;
                         // The root node is the folder of the first selected file, and every
                         // selected archive is placed under it.
-                        int lastPos1 = strArr[0].ToString().LastIndexOf('\\');
+                        int lastPos1 = strArr[0].ToString().LastIndexOf(Path.DirectorySeparatorChar);
                         if (lastPos1 != -1)
                         {
                             m_szFolders = strArr[0].ToString().Substring(0, lastPos1 + 1);
@@ -400,7 +400,7 @@ namespace ZimbraConverterWizard
                             {
                                 szFolder = strArr[i];
                                 string szName = string.Empty;
-                                int lastPos = szFolder.ToString().LastIndexOf('\\');
+                                int lastPos = szFolder.ToString().LastIndexOf(Path.DirectorySeparatorChar);
                                 if (lastPos != -1)
                                 {
                                     szName = szFolder.ToString().Substring(lastPos + 1);
@@ -419,7 +419,7 @@ namespace ZimbraConverterWizard
 
                                 using (Stream stream = File.OpenRead(szFolder))
                                 {
-                                    var reader = SharpCompress.Reader.ReaderFactory.Open(stream, Options.KeepStreamsOpen);
+                                    var reader = SharpCompress.Readers.ReaderFactory.Open(stream, new ReaderOptions { LeaveStreamOpen = true });
 
                                     bool conttinueSearch = false;
                                     string content = string.Empty;
@@ -436,13 +436,13 @@ namespace ZimbraConverterWizard
 
                                             try
                                             {
-                                                if (reader.Entry.FilePath.ToLower().EndsWith("index.llb.xml"))
+                                                if (reader.Entry.Key.ToLower().EndsWith("index.llb.xml"))
                                                 {
 
                                                     string tempFile = zmf + "\\tempFile.xxx.txt";
                                                     if (File.Exists(tempFile))
                                                         File.Delete(tempFile);
-                                                    reader.WriteEntryToFile(tempFile, ExtractOptions.Overwrite);
+                                                    reader.WriteEntryToFile(tempFile, new ExtractionOptions { Overwrite = true });
                                                     if (File.Exists(tempFile))
                                                     {
                                                         conttinueSearch = true;
@@ -457,7 +457,7 @@ namespace ZimbraConverterWizard
 
                                             try
                                             {
-                                                string szPath = reader.Entry.FilePath;
+                                                string szPath = reader.Entry.Key;
                                                 if (conttinueSearch == true)
                                                 {
                                                     conttinueSearch = false;
@@ -468,7 +468,7 @@ namespace ZimbraConverterWizard
                                                 {
                                                     AddPathNodes(szPath, myszMainNode1, -1);
                                                 }
-                                                else if (szPath.ToLower().EndsWith("%2Fi.msg"))
+                                                else if (szPath.ToLower().EndsWith("%2fi.msg"))
                                                 {
                                                     string szId = "";
                                                     int iType = -1;
@@ -490,7 +490,7 @@ namespace ZimbraConverterWizard
                                                     {
                                                         if (tempFile.Length > 0)
                                                         {
-                                                            reader.WriteEntryToFile(tempFile, ExtractOptions.Overwrite);
+                                                            reader.WriteEntryToFile(tempFile, new ExtractionOptions { Overwrite = true });
                                                             iType = ReadFileSettings(tempFile, ref szFolderPath, ref szId);
                                                             if (iType == 8)
                                                             {
@@ -651,7 +651,7 @@ namespace ZimbraConverterWizard
                     if (strArr.Length > 0)
                     {
                         // The text box shows the folder of the first selected file.
-                        int lastPos = strArr[0].ToString().LastIndexOf('\\');
+                        int lastPos = strArr[0].ToString().LastIndexOf(Path.DirectorySeparatorChar);
                         if (lastPos != -1)
                         {
                             string strFolder = strArr[0].Substring(0, lastPos);

@@ -19,13 +19,12 @@ namespace Aspose.Email.Mapi
     public class MapiMessage
     {
         private readonly MailMessage message;
+        private MapiMessageFlags flags;
 
         private MapiMessage(MailMessage message)
         {
             this.message = message;
         }
-
-        public MapiMessageFlags Flags { get; private set; }
 
         public static MapiMessage FromMailMessage(MailMessage message, MapiConversionOptions options)
         {
@@ -34,7 +33,7 @@ namespace Aspose.Email.Mapi
 
         public void SetMessageFlags(MapiMessageFlags flags)
         {
-            Flags |= flags;
+            this.flags |= flags;
         }
 
         public void Save(string path)

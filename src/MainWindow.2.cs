@@ -17,7 +17,7 @@ namespace ZimbraConverterWizard
 		{
             try
             {
-                if ((accountTextBox.Text.Trim() == string.Empty) || (passwordTextBox.Text.Trim() == string.Empty))
+                if ((ReadText(accountTextBox).Trim() == string.Empty) || (ReadText(passwordTextBox).Trim() == string.Empty))
                 {
                     string STR_enter_zimbra_uid = "Please enter Zimbra Login ID (i.e. user@domain.com) & Password before proceed.";
                     MessageBoxButtons STR_msgBtns = MessageBoxButtons.OK;
@@ -36,8 +36,9 @@ namespace ZimbraConverterWizard
                 string topLvlFolderName = string.Empty;
                 topLvlFolderName = "YahooConv" + "_" + timeStamp;
                 // The text box carries the top-level folder name to ConvertMboxFiles, which reads
-                // it back to build each mailbox's subfolder path.
-                outputPathTextBox.Text = topLvlFolderName;
+                // it back to build each mailbox's subfolder path. This runs on the worker, so the
+                // text is set on the UI thread.
+                Invoke(new RefreshHandler(() => outputPathTextBox.Text = topLvlFolderName));
 
                 try
                 {
@@ -52,8 +53,8 @@ namespace ZimbraConverterWizard
                     {
                     }
 
-                    savedEmail = accountTextBox.Text;
-                    savedPassword = passwordTextBox.Text;
+                    savedEmail = ReadText(accountTextBox);
+                    savedPassword = ReadText(passwordTextBox);
                     string loginId = savedEmail;
 
                     if (loginId.ToLower().Trim().Contains("@me.com"))
@@ -101,7 +102,8 @@ namespace ZimbraConverterWizard
                     }
                     catch
                     {
-                        outputPathTextBox.Text = string.Empty;
+                        imapClient.Dispose();
+                        Invoke(new RefreshHandler(() => outputPathTextBox.Text = string.Empty));
                         string STR_enter_zimbra_uid = "Please check Zimbra UserId and Password.";
                         MessageBoxButtons STR_msgBtns = MessageBoxButtons.OK;
                         DialogResult STR_msgRes = System.Windows.Forms.MessageBox.Show(STR_enter_zimbra_uid, DialogTitle,
@@ -207,6 +209,7 @@ namespace ZimbraConverterWizard
 					exportPathDirCSV = @"Outlook" + timeStamp;
 
 					saveFileDialog.FileName = exportPathDirCSV;
+					saveFileDialog.Filter = "All Files|*.*";
 
 					if (saveFileDialog.ShowDialog() == DialogResult.OK)
 					{
@@ -226,8 +229,7 @@ namespace ZimbraConverterWizard
 
 						saveFileDialog.FileName = exportPathDirCSV;
 
-						// Only mode 12 sets this filter, and it stays on the dialog for later mode
-						// 0 browses.
+						// Mode 12 picks a CSV file; mode 0 puts the filter for all files back.
 						saveFileDialog.Filter = "Comma delimited (*.csv)|*.csv|All Files|*.*";
 
 						if (saveFileDialog.ShowDialog() == DialogResult.OK)
@@ -377,34 +379,36 @@ namespace ZimbraConverterWizard
 			{
 				for (int i = 0; i < srcMboxFiles.Count; i++)
 				{
+					ImapClient client = null;
 					try
 					{
 						// Each mailbox file gets its own connection, which is disposed after that
-						// file is uploaded.
-						ImapClient client = new ImapClient("mail.me.com", 993, savedEmail, savedPassword);
+						// file is uploaded, or when the run stops or fails.
+						client = new ImapClient("mail.me.com", 993, savedEmail, savedPassword);
 						client.Timeout = 400000;
 
 						// A set isProcessing flag stops the loop before any folder is created, and
 						// the summary then reports "cancel".
 						if (isProcessing == true)
+						{
+							client.Dispose();
 							break;
+						}
 
 						string uName = string.Empty;
-						// uName is the file name with its last four characters dropped, so
-						// "D:\mail\Work.mbx" gives "Work". Without a directory separator it stays
-						// empty and the path ends in "/".
+						// uName is the file name without its extension, so "D:\mail\Work.mbx"
+						// gives "Work". Without a directory separator it stays empty and the path
+						// ends in "/".
 						int lastSlash = srcMboxFiles[i].ToString().LastIndexOf(Path.DirectorySeparatorChar);
 						if (lastSlash != -1)
 						{
 							uName = srcMboxFiles[i].ToString().Substring(lastSlash + 1);
-							// A file name shorter than four characters throws here, and the catch
-							// below then ends the whole run.
-							uName = uName.Substring(0, uName.Length - 4);
+							uName = Path.GetFileNameWithoutExtension(uName);
 						}
 
 						// "/" separates the top-level folder from the mailbox subfolder on the
 						// server.
-						String importFolder = outputPathTextBox.Text.ToString() + @"/" + uName;
+						String importFolder = ReadText(outputPathTextBox) + @"/" + uName;
 
 						if (!client.ExistFolder(importFolder))
 						{
@@ -421,6 +425,8 @@ namespace ZimbraConverterWizard
 					}
 					catch (Exception ex)
 					{
+						if (client != null)
+							client.Dispose();
 						DialogResult stopLog = System.Windows.Forms.MessageBox.Show(ex.Message);
 
 						ResetUiState();
@@ -437,7 +443,7 @@ namespace ZimbraConverterWizard
 				else
 					actn = "complete";
 
-				string temExptr = outputPathTextBox.Text.Trim();
+				string temExptr = ReadText(outputPathTextBox).Trim();
 				string actnMsg = "Zimbra Export operation " + actn + " on:" + temExptr;
 
 				try

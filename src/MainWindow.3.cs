@@ -15,9 +15,9 @@ namespace ZimbraConverterWizard
         /// <summary>
         /// Returns one CSV row for the contact in the layout picked by rideOption, which must be 1
         /// to 4. Any other value returns an empty string. Every value, the last one included, is
-        /// followed by a comma, and no line terminator is added. Columns are found only by
-        /// position, so each step must append exactly its own number of columns whether it succeeds
-        /// or fails.
+        /// followed by a comma, and no line terminator is added. A quote inside a quoted value is
+        /// doubled. Columns are found only by position, so each step must append exactly its own
+        /// number of columns whether it succeeds or fails.
         /// </summary>
         private string BuildContactCsvLine(MapiContact oIteamContact, int rideOption)
         {
@@ -37,10 +37,10 @@ namespace ZimbraConverterWizard
                         // A null string property joins as empty, so a missing name gives ""
                         // without throwing. Only a member access on a null object, such as a null
                         // NameInfo, reaches the catch.
-                        strContact = strContact + cReplace + oIteamContact.NameInfo.GivenName + cReplace + cAndc;
-                        strContact = strContact + cReplace + oIteamContact.NameInfo.MiddleName + cReplace + cAndc;
-                        strContact = strContact + cReplace + oIteamContact.NameInfo.Surname + cReplace + cAndc;
-                        strContact = strContact + cReplace + oIteamContact.NameInfo.Nickname + cReplace + cAndc;
+                        strContact = strContact + cReplace + oIteamContact.NameInfo.GivenName?.Replace("\"", "\"\"") + cReplace + cAndc;
+                        strContact = strContact + cReplace + oIteamContact.NameInfo.MiddleName?.Replace("\"", "\"\"") + cReplace + cAndc;
+                        strContact = strContact + cReplace + oIteamContact.NameInfo.Surname?.Replace("\"", "\"\"") + cReplace + cAndc;
+                        strContact = strContact + cReplace + oIteamContact.NameInfo.Nickname?.Replace("\"", "\"\"") + cReplace + cAndc;
                     }
                     catch
                     {
@@ -59,7 +59,7 @@ namespace ZimbraConverterWizard
                     {
                         // If Email1 is null, reading EmailAddress throws and the catch writes the
                         // empty column instead.
-                        strContact = strContact + cReplace + oIteamContact.ElectronicAddresses.Email1.EmailAddress + cReplace + cAndc;//email1
+                        strContact = strContact + cReplace + oIteamContact.ElectronicAddresses.Email1.EmailAddress?.Replace("\"", "\"\"") + cReplace + cAndc;//email1
                     }
                     catch
                     {
@@ -99,7 +99,7 @@ namespace ZimbraConverterWizard
 
                     try
                     {
-                        strContact = strContact + cReplace + oIteamContact.Telephones.HomeTelephoneNumber + cReplace + cAndc;//home phone
+                        strContact = strContact + cReplace + oIteamContact.Telephones.HomeTelephoneNumber?.Replace("\"", "\"\"") + cReplace + cAndc;//home phone
                     }
                     catch
                     {
@@ -109,7 +109,7 @@ namespace ZimbraConverterWizard
 
                     try
                     {
-                        strContact = strContact + cReplace + oIteamContact.Telephones.BusinessTelephoneNumber + cReplace + cAndc;//business phone
+                        strContact = strContact + cReplace + oIteamContact.Telephones.BusinessTelephoneNumber?.Replace("\"", "\"\"") + cReplace + cAndc;//business phone
                     }
                     catch
                     {
@@ -118,7 +118,7 @@ namespace ZimbraConverterWizard
                     
                     try
                     {
-                        strContact = strContact + cReplace + oIteamContact.ElectronicAddresses.BusinessFax.FaxNumber + cReplace + cAndc;//business fax
+                        strContact = strContact + cReplace + oIteamContact.ElectronicAddresses.BusinessFax.FaxNumber?.Replace("\"", "\"\"") + cReplace + cAndc;//business fax
                     }
                     catch
                     {
@@ -127,7 +127,7 @@ namespace ZimbraConverterWizard
 
                     try
                     {
-                        strContact = strContact + cReplace + oIteamContact.Telephones.MobileTelephoneNumber + cReplace + cAndc;//mobile phone
+                        strContact = strContact + cReplace + oIteamContact.Telephones.MobileTelephoneNumber?.Replace("\"", "\"\"") + cReplace + cAndc;//mobile phone
                     }
                     catch
                     {
@@ -136,7 +136,7 @@ namespace ZimbraConverterWizard
 
                     try
                     {
-                        strContact = strContact + cReplace + oIteamContact.Telephones.OtherTelephoneNumber + cReplace + cAndc;//other phone
+                        strContact = strContact + cReplace + oIteamContact.Telephones.OtherTelephoneNumber?.Replace("\"", "\"\"") + cReplace + cAndc;//other phone
                     }
                     catch
                     {
@@ -158,7 +158,7 @@ namespace ZimbraConverterWizard
                     {
                         // DefaultEmailAddress fills its own column, separate from Email1, so the
                         // same address can appear twice in one row.
-                        strContact = strContact + cReplace + oIteamContact.ElectronicAddresses.DefaultEmailAddress.EmailAddress + cReplace + cAndc;//email address
+                        strContact = strContact + cReplace + oIteamContact.ElectronicAddresses.DefaultEmailAddress.EmailAddress?.Replace("\"", "\"\"") + cReplace + cAndc;//email address
                     }
                     catch
                     {
@@ -167,7 +167,7 @@ namespace ZimbraConverterWizard
 
                     try
                     {
-                        strContact = strContact + cReplace + oIteamContact.ElectronicAddresses.Email2.EmailAddress + cReplace + cAndc;//home email
+                        strContact = strContact + cReplace + oIteamContact.ElectronicAddresses.Email2.EmailAddress?.Replace("\"", "\"\"") + cReplace + cAndc;//home email
                     }
                     catch
                     {
@@ -176,7 +176,7 @@ namespace ZimbraConverterWizard
 
                     try
                     {
-                        strContact = strContact + cReplace + oIteamContact.ElectronicAddresses.Email3.EmailAddress + cReplace + cAndc;//other email
+                        strContact = strContact + cReplace + oIteamContact.ElectronicAddresses.Email3.EmailAddress?.Replace("\"", "\"\"") + cReplace + cAndc;//other email
                     }
                     catch
                     {
@@ -198,8 +198,8 @@ namespace ZimbraConverterWizard
 
                     try
                     {
-                        strContact = strContact + cReplace + oIteamContact.ProfessionalInfo.Title + cReplace + cAndc;
-                        strContact = strContact + cReplace + oIteamContact.ProfessionalInfo.CompanyName + cReplace + cAndc;
+                        strContact = strContact + cReplace + oIteamContact.ProfessionalInfo.Title?.Replace("\"", "\"\"") + cReplace + cAndc;
+                        strContact = strContact + cReplace + oIteamContact.ProfessionalInfo.CompanyName?.Replace("\"", "\"\"") + cReplace + cAndc;
                     }
                     catch
                     {
@@ -212,11 +212,11 @@ namespace ZimbraConverterWizard
                     {
                         // This layout reads Address for the street column, while layouts 1 and 3
                         // read Street.
-                        strContact = strContact + cReplace + oIteamContact.PhysicalAddresses.WorkAddress.Address + cReplace + cAndc;//Beruflich Straße
-                        strContact = strContact + cReplace + oIteamContact.PhysicalAddresses.WorkAddress.City + cReplace + cAndc;//Beruflich Ort
-                        strContact = strContact + cReplace + oIteamContact.PhysicalAddresses.WorkAddress.StateOrProvince + cReplace + cAndc;//Beruflich Bundesland
-                        strContact = strContact + cReplace + oIteamContact.PhysicalAddresses.WorkAddress.PostalCode + cReplace + cAndc;//Beruflich Post-Nr.
-                        strContact = strContact + cReplace + oIteamContact.PhysicalAddresses.WorkAddress.Country + cReplace + cAndc;//Beruflich Land
+                        strContact = strContact + cReplace + oIteamContact.PhysicalAddresses.WorkAddress.Address?.Replace("\"", "\"\"") + cReplace + cAndc;//Beruflich Straße
+                        strContact = strContact + cReplace + oIteamContact.PhysicalAddresses.WorkAddress.City?.Replace("\"", "\"\"") + cReplace + cAndc;//Beruflich Ort
+                        strContact = strContact + cReplace + oIteamContact.PhysicalAddresses.WorkAddress.StateOrProvince?.Replace("\"", "\"\"") + cReplace + cAndc;//Beruflich Bundesland
+                        strContact = strContact + cReplace + oIteamContact.PhysicalAddresses.WorkAddress.PostalCode?.Replace("\"", "\"\"") + cReplace + cAndc;//Beruflich Post-Nr.
+                        strContact = strContact + cReplace + oIteamContact.PhysicalAddresses.WorkAddress.Country?.Replace("\"", "\"\"") + cReplace + cAndc;//Beruflich Land
                     }
                     catch
                     {
@@ -232,11 +232,11 @@ namespace ZimbraConverterWizard
 
                     try
                     {
-                        strContact = strContact + cReplace + oIteamContact.PhysicalAddresses.HomeAddress.Address + cReplace + cAndc;//Privat Straße
-                        strContact = strContact + cReplace + oIteamContact.PhysicalAddresses.HomeAddress.City + cReplace + cAndc;//Privat Ort
-                        strContact = strContact + cReplace + oIteamContact.PhysicalAddresses.HomeAddress.StateOrProvince + cReplace + cAndc;//Privat Bundesland
-                        strContact = strContact + cReplace + oIteamContact.PhysicalAddresses.HomeAddress.PostalCode + cReplace + cAndc;//Privat Post-Nr.
-                        strContact = strContact + cReplace + oIteamContact.PhysicalAddresses.HomeAddress.Country + cReplace + cAndc;//Privat Land
+                        strContact = strContact + cReplace + oIteamContact.PhysicalAddresses.HomeAddress.Address?.Replace("\"", "\"\"") + cReplace + cAndc;//Privat Straße
+                        strContact = strContact + cReplace + oIteamContact.PhysicalAddresses.HomeAddress.City?.Replace("\"", "\"\"") + cReplace + cAndc;//Privat Ort
+                        strContact = strContact + cReplace + oIteamContact.PhysicalAddresses.HomeAddress.StateOrProvince?.Replace("\"", "\"\"") + cReplace + cAndc;//Privat Bundesland
+                        strContact = strContact + cReplace + oIteamContact.PhysicalAddresses.HomeAddress.PostalCode?.Replace("\"", "\"\"") + cReplace + cAndc;//Privat Post-Nr.
+                        strContact = strContact + cReplace + oIteamContact.PhysicalAddresses.HomeAddress.Country?.Replace("\"", "\"\"") + cReplace + cAndc;//Privat Land
                     }
                     catch
                     {
@@ -288,11 +288,11 @@ namespace ZimbraConverterWizard
                     {
 
                         // In this layout Surname comes before MiddleName, unlike layouts 1 and 4.
-                        strContact = strContact + cReplace + oIteamContact.NameInfo.GivenName + cReplace + cAndc;
-                        strContact = strContact + cReplace + oIteamContact.NameInfo.Surname + cReplace + cAndc;
-                        strContact = strContact + cReplace + oIteamContact.NameInfo.MiddleName + cReplace + cAndc;
-                        strContact = strContact + cReplace + oIteamContact.NameInfo.DisplayName + cReplace + cAndc;
-                        strContact = strContact + cReplace + oIteamContact.NameInfo.Nickname + cReplace + cAndc;
+                        strContact = strContact + cReplace + oIteamContact.NameInfo.GivenName?.Replace("\"", "\"\"") + cReplace + cAndc;
+                        strContact = strContact + cReplace + oIteamContact.NameInfo.Surname?.Replace("\"", "\"\"") + cReplace + cAndc;
+                        strContact = strContact + cReplace + oIteamContact.NameInfo.MiddleName?.Replace("\"", "\"\"") + cReplace + cAndc;
+                        strContact = strContact + cReplace + oIteamContact.NameInfo.DisplayName?.Replace("\"", "\"\"") + cReplace + cAndc;
+                        strContact = strContact + cReplace + oIteamContact.NameInfo.Nickname?.Replace("\"", "\"\"") + cReplace + cAndc;
                     }
                     catch
                     {
@@ -305,7 +305,7 @@ namespace ZimbraConverterWizard
 
                     try
                     {
-                        strContact = strContact + cReplace + oIteamContact.ElectronicAddresses.Email1.EmailAddress + cReplace + cAndc;//email1
+                        strContact = strContact + cReplace + oIteamContact.ElectronicAddresses.Email1.EmailAddress?.Replace("\"", "\"\"") + cReplace + cAndc;//email1
                     }
                     catch
                     {
@@ -316,11 +316,11 @@ namespace ZimbraConverterWizard
                     {
                         // The home address order here is street, city, postal code, state. Layouts
                         // 2 and 4 put state before postal code.
-                        strContact = strContact + cReplace + oIteamContact.PhysicalAddresses.HomeAddress.Street + cReplace + cAndc;
-                        strContact = strContact + cReplace + oIteamContact.PhysicalAddresses.HomeAddress.City + cReplace + cAndc;
-                        strContact = strContact + cReplace + oIteamContact.PhysicalAddresses.HomeAddress.PostalCode + cReplace + cAndc;
-                        strContact = strContact + cReplace + oIteamContact.PhysicalAddresses.HomeAddress.StateOrProvince + cReplace + cAndc;
-                        strContact = strContact + cReplace + oIteamContact.PhysicalAddresses.HomeAddress.Country + cReplace + cAndc;
+                        strContact = strContact + cReplace + oIteamContact.PhysicalAddresses.HomeAddress.Street?.Replace("\"", "\"\"") + cReplace + cAndc;
+                        strContact = strContact + cReplace + oIteamContact.PhysicalAddresses.HomeAddress.City?.Replace("\"", "\"\"") + cReplace + cAndc;
+                        strContact = strContact + cReplace + oIteamContact.PhysicalAddresses.HomeAddress.PostalCode?.Replace("\"", "\"\"") + cReplace + cAndc;
+                        strContact = strContact + cReplace + oIteamContact.PhysicalAddresses.HomeAddress.StateOrProvince?.Replace("\"", "\"\"") + cReplace + cAndc;
+                        strContact = strContact + cReplace + oIteamContact.PhysicalAddresses.HomeAddress.Country?.Replace("\"", "\"\"") + cReplace + cAndc;
                     }
                     catch
                     {
@@ -334,7 +334,7 @@ namespace ZimbraConverterWizard
 
                     try
                     {
-                        strContact = strContact + cReplace + oIteamContact.Telephones.HomeTelephoneNumber + cReplace + cAndc;//home phone
+                        strContact = strContact + cReplace + oIteamContact.Telephones.HomeTelephoneNumber?.Replace("\"", "\"\"") + cReplace + cAndc;//home phone
                     }
                     catch
                     {
@@ -343,7 +343,7 @@ namespace ZimbraConverterWizard
 
                     try
                     {
-                        strContact = strContact + cReplace + oIteamContact.ElectronicAddresses.HomeFax.FaxNumber + cReplace + cAndc;//home fax
+                        strContact = strContact + cReplace + oIteamContact.ElectronicAddresses.HomeFax.FaxNumber?.Replace("\"", "\"\"") + cReplace + cAndc;//home fax
                     }
                     catch
                     {
@@ -352,7 +352,7 @@ namespace ZimbraConverterWizard
 
                     try
                     {
-                        strContact = strContact + cReplace + oIteamContact.Telephones.MobileTelephoneNumber + cReplace + cAndc;//mobile
+                        strContact = strContact + cReplace + oIteamContact.Telephones.MobileTelephoneNumber?.Replace("\"", "\"\"") + cReplace + cAndc;//mobile
                     }
                     catch
                     {
@@ -373,11 +373,11 @@ namespace ZimbraConverterWizard
                     {
                         // The work address keeps the same part order as the home address in this
                         // layout.
-                        strContact = strContact + cReplace + oIteamContact.PhysicalAddresses.WorkAddress.Street + cReplace + cAndc;
-                        strContact = strContact + cReplace + oIteamContact.PhysicalAddresses.WorkAddress.City + cReplace + cAndc;
-                        strContact = strContact + cReplace + oIteamContact.PhysicalAddresses.WorkAddress.PostalCode + cReplace + cAndc;
-                        strContact = strContact + cReplace + oIteamContact.PhysicalAddresses.WorkAddress.StateOrProvince + cReplace + cAndc;
-                        strContact = strContact + cReplace + oIteamContact.PhysicalAddresses.WorkAddress.Country + cReplace + cAndc;
+                        strContact = strContact + cReplace + oIteamContact.PhysicalAddresses.WorkAddress.Street?.Replace("\"", "\"\"") + cReplace + cAndc;
+                        strContact = strContact + cReplace + oIteamContact.PhysicalAddresses.WorkAddress.City?.Replace("\"", "\"\"") + cReplace + cAndc;
+                        strContact = strContact + cReplace + oIteamContact.PhysicalAddresses.WorkAddress.PostalCode?.Replace("\"", "\"\"") + cReplace + cAndc;
+                        strContact = strContact + cReplace + oIteamContact.PhysicalAddresses.WorkAddress.StateOrProvince?.Replace("\"", "\"\"") + cReplace + cAndc;
+                        strContact = strContact + cReplace + oIteamContact.PhysicalAddresses.WorkAddress.Country?.Replace("\"", "\"\"") + cReplace + cAndc;
 
                     }
                     catch
@@ -401,7 +401,7 @@ namespace ZimbraConverterWizard
 
                     try
                     {
-                        strContact = strContact + cReplace + oIteamContact.Telephones.BusinessTelephoneNumber + cReplace + cAndc;
+                        strContact = strContact + cReplace + oIteamContact.Telephones.BusinessTelephoneNumber?.Replace("\"", "\"\"") + cReplace + cAndc;
                     }
                     catch
                     {
@@ -410,7 +410,7 @@ namespace ZimbraConverterWizard
 
                     try
                     {
-                        strContact = strContact + cReplace + oIteamContact.ElectronicAddresses.BusinessFax.FaxNumber + cReplace + cAndc;
+                        strContact = strContact + cReplace + oIteamContact.ElectronicAddresses.BusinessFax.FaxNumber?.Replace("\"", "\"\"") + cReplace + cAndc;
                     }
                     catch
                     {
@@ -419,16 +419,16 @@ namespace ZimbraConverterWizard
 
                     try
                     {
-                        strContact = strContact + cReplace + oIteamContact.Telephones.PagerTelephoneNumber + cReplace + cAndc;
+                        strContact = strContact + cReplace + oIteamContact.Telephones.PagerTelephoneNumber?.Replace("\"", "\"\"") + cReplace + cAndc;
                     }
                     catch
                     { strContact = strContact + cReplace + cReplace + cAndc; }
 
                     try
                     {
-                        strContact = strContact + cReplace + oIteamContact.ProfessionalInfo.CompanyName + cReplace + cAndc;
-                        strContact = strContact + cReplace + oIteamContact.ProfessionalInfo.Title + cReplace + cAndc;
-                        strContact = strContact + cReplace + oIteamContact.ProfessionalInfo.DepartmentName + cReplace + cAndc;
+                        strContact = strContact + cReplace + oIteamContact.ProfessionalInfo.CompanyName?.Replace("\"", "\"\"") + cReplace + cAndc;
+                        strContact = strContact + cReplace + oIteamContact.ProfessionalInfo.Title?.Replace("\"", "\"\"") + cReplace + cAndc;
+                        strContact = strContact + cReplace + oIteamContact.ProfessionalInfo.DepartmentName?.Replace("\"", "\"\"") + cReplace + cAndc;
                     }
                     catch
                     {
@@ -441,9 +441,9 @@ namespace ZimbraConverterWizard
                     strContact = strContact + cAndc;
                     try
                     {
-                        // Notes is written between quotes as it stands. It is the last column of
-                        // the row.
-                        strContact = strContact + cReplace + oIteamContact.PersonalInfo.Notes + cReplace + cAndc;
+                        // Notes is written between quotes, with each quote inside it doubled. It
+                        // is the last column of the row.
+                        strContact = strContact + cReplace + oIteamContact.PersonalInfo.Notes?.Replace("\"", "\"\"") + cReplace + cAndc;
                     }
                     catch
                     {
@@ -459,10 +459,10 @@ namespace ZimbraConverterWizard
 
                         // Layout 2 has no middle name column, so the four name columns run
                         // straight from surname to display name.
-                        strContact = strContact + cReplace + oIteamContact.NameInfo.GivenName + cReplace + cAndc;//firt name
-                        strContact = strContact + cReplace + oIteamContact.NameInfo.Surname + cReplace + cAndc;//last name
-                        strContact = strContact + cReplace + oIteamContact.NameInfo.DisplayName + cReplace + cAndc;//display name
-                        strContact = strContact + cReplace + oIteamContact.NameInfo.Nickname + cReplace + cAndc;//nickname
+                        strContact = strContact + cReplace + oIteamContact.NameInfo.GivenName?.Replace("\"", "\"\"") + cReplace + cAndc;//firt name
+                        strContact = strContact + cReplace + oIteamContact.NameInfo.Surname?.Replace("\"", "\"\"") + cReplace + cAndc;//last name
+                        strContact = strContact + cReplace + oIteamContact.NameInfo.DisplayName?.Replace("\"", "\"\"") + cReplace + cAndc;//display name
+                        strContact = strContact + cReplace + oIteamContact.NameInfo.Nickname?.Replace("\"", "\"\"") + cReplace + cAndc;//nickname
                     }
                     catch
                     {
@@ -475,7 +475,7 @@ namespace ZimbraConverterWizard
 
                     try
                     {
-                        strContact = strContact + cReplace + oIteamContact.ElectronicAddresses.Email1.EmailAddress + cReplace + cAndc;
+                        strContact = strContact + cReplace + oIteamContact.ElectronicAddresses.Email1.EmailAddress?.Replace("\"", "\"\"") + cReplace + cAndc;
                     }
                     catch
                     {
@@ -484,7 +484,7 @@ namespace ZimbraConverterWizard
 
                     try
                     {
-                        strContact = strContact + cReplace + oIteamContact.ElectronicAddresses.Email2.EmailAddress + cReplace + cAndc;
+                        strContact = strContact + cReplace + oIteamContact.ElectronicAddresses.Email2.EmailAddress?.Replace("\"", "\"\"") + cReplace + cAndc;
                     }
                     catch
                     {
@@ -505,8 +505,8 @@ namespace ZimbraConverterWizard
                     {
                         // Business phone comes before home phone. Both are read in one try block,
                         // so the catch pads two columns.
-                        strContact = strContact + cReplace + oIteamContact.Telephones.BusinessTelephoneNumber + cReplace + cAndc;
-                        strContact = strContact + cReplace + oIteamContact.Telephones.HomeTelephoneNumber + cReplace + cAndc;
+                        strContact = strContact + cReplace + oIteamContact.Telephones.BusinessTelephoneNumber?.Replace("\"", "\"\"") + cReplace + cAndc;
+                        strContact = strContact + cReplace + oIteamContact.Telephones.HomeTelephoneNumber?.Replace("\"", "\"\"") + cReplace + cAndc;
                     }
                     catch
                     {
@@ -516,7 +516,7 @@ namespace ZimbraConverterWizard
 
                     try
                     {
-                        strContact = strContact + cReplace + oIteamContact.ElectronicAddresses.BusinessFax.FaxNumber + cReplace + cAndc;
+                        strContact = strContact + cReplace + oIteamContact.ElectronicAddresses.BusinessFax.FaxNumber?.Replace("\"", "\"\"") + cReplace + cAndc;
                     }
                     catch
                     {
@@ -535,7 +535,7 @@ namespace ZimbraConverterWizard
 
                     try
                     {
-                        strContact = strContact + cReplace + oIteamContact.Telephones.MobileTelephoneNumber + cReplace + cAndc;
+                        strContact = strContact + cReplace + oIteamContact.Telephones.MobileTelephoneNumber?.Replace("\"", "\"\"") + cReplace + cAndc;
                     }
                     catch
                     {
@@ -546,11 +546,11 @@ namespace ZimbraConverterWizard
                     {
                         // Home address comes before work address in this layout, the reverse of
                         // layout 3.
-                        strContact = strContact + cReplace + oIteamContact.PhysicalAddresses.HomeAddress.Address + cReplace + cAndc;
-                        strContact = strContact + cReplace + oIteamContact.PhysicalAddresses.HomeAddress.City + cReplace + cAndc;
-                        strContact = strContact + cReplace + oIteamContact.PhysicalAddresses.HomeAddress.StateOrProvince + cReplace + cAndc;
-                        strContact = strContact + cReplace + oIteamContact.PhysicalAddresses.HomeAddress.PostalCode + cReplace + cAndc;
-                        strContact = strContact + cReplace + oIteamContact.PhysicalAddresses.HomeAddress.Country + cReplace + cAndc;
+                        strContact = strContact + cReplace + oIteamContact.PhysicalAddresses.HomeAddress.Address?.Replace("\"", "\"\"") + cReplace + cAndc;
+                        strContact = strContact + cReplace + oIteamContact.PhysicalAddresses.HomeAddress.City?.Replace("\"", "\"\"") + cReplace + cAndc;
+                        strContact = strContact + cReplace + oIteamContact.PhysicalAddresses.HomeAddress.StateOrProvince?.Replace("\"", "\"\"") + cReplace + cAndc;
+                        strContact = strContact + cReplace + oIteamContact.PhysicalAddresses.HomeAddress.PostalCode?.Replace("\"", "\"\"") + cReplace + cAndc;
+                        strContact = strContact + cReplace + oIteamContact.PhysicalAddresses.HomeAddress.Country?.Replace("\"", "\"\"") + cReplace + cAndc;
                     }
                     catch
                     {
@@ -563,11 +563,11 @@ namespace ZimbraConverterWizard
 
                     try
                     {
-                        strContact = strContact + cReplace + oIteamContact.PhysicalAddresses.WorkAddress.Address + cReplace + cAndc;
-                        strContact = strContact + cReplace + oIteamContact.PhysicalAddresses.WorkAddress.City + cReplace + cAndc;
-                        strContact = strContact + cReplace + oIteamContact.PhysicalAddresses.WorkAddress.StateOrProvince + cReplace + cAndc;
-                        strContact = strContact + cReplace + oIteamContact.PhysicalAddresses.WorkAddress.PostalCode + cReplace + cAndc;
-                        strContact = strContact + cReplace + oIteamContact.PhysicalAddresses.WorkAddress.Country + cReplace + cAndc;
+                        strContact = strContact + cReplace + oIteamContact.PhysicalAddresses.WorkAddress.Address?.Replace("\"", "\"\"") + cReplace + cAndc;
+                        strContact = strContact + cReplace + oIteamContact.PhysicalAddresses.WorkAddress.City?.Replace("\"", "\"\"") + cReplace + cAndc;
+                        strContact = strContact + cReplace + oIteamContact.PhysicalAddresses.WorkAddress.StateOrProvince?.Replace("\"", "\"\"") + cReplace + cAndc;
+                        strContact = strContact + cReplace + oIteamContact.PhysicalAddresses.WorkAddress.PostalCode?.Replace("\"", "\"\"") + cReplace + cAndc;
+                        strContact = strContact + cReplace + oIteamContact.PhysicalAddresses.WorkAddress.Country?.Replace("\"", "\"\"") + cReplace + cAndc;
 
 
                     }
@@ -584,9 +584,9 @@ namespace ZimbraConverterWizard
                     {
                         // Title, department and company, in an order different from layouts 1 and
                         // 3.
-                        strContact = strContact + cReplace + oIteamContact.ProfessionalInfo.Title + cReplace + cAndc;
-                        strContact = strContact + cReplace + oIteamContact.ProfessionalInfo.DepartmentName + cReplace + cAndc;
-                        strContact = strContact + cReplace + oIteamContact.ProfessionalInfo.CompanyName + cReplace + cAndc;
+                        strContact = strContact + cReplace + oIteamContact.ProfessionalInfo.Title?.Replace("\"", "\"\"") + cReplace + cAndc;
+                        strContact = strContact + cReplace + oIteamContact.ProfessionalInfo.DepartmentName?.Replace("\"", "\"\"") + cReplace + cAndc;
+                        strContact = strContact + cReplace + oIteamContact.ProfessionalInfo.CompanyName?.Replace("\"", "\"\"") + cReplace + cAndc;
                     }
                     catch
                     {
@@ -606,7 +606,7 @@ namespace ZimbraConverterWizard
                     strContact = strContact + cAndc;
                     try
                     {
-                        strContact = strContact + cReplace + oIteamContact.PersonalInfo.Notes + cReplace + cAndc;
+                        strContact = strContact + cReplace + oIteamContact.PersonalInfo.Notes?.Replace("\"", "\"\"") + cReplace + cAndc;
                     }
                     catch
                     {
@@ -622,11 +622,11 @@ namespace ZimbraConverterWizard
                     {
 
                         // Five name columns: prefix, given, middle, surname and generation.
-                        strContact = strContact + cReplace + oIteamContact.NameInfo.DisplayNamePrefix + cReplace + cAndc;
-                        strContact = strContact + cReplace + oIteamContact.NameInfo.GivenName + cReplace + cAndc;
-                        strContact = strContact + cReplace + oIteamContact.NameInfo.MiddleName + cReplace + cAndc;
-                        strContact = strContact + cReplace + oIteamContact.NameInfo.Surname + cReplace + cAndc;
-                        strContact = strContact + cReplace + oIteamContact.NameInfo.Generation + cReplace + cAndc;
+                        strContact = strContact + cReplace + oIteamContact.NameInfo.DisplayNamePrefix?.Replace("\"", "\"\"") + cReplace + cAndc;
+                        strContact = strContact + cReplace + oIteamContact.NameInfo.GivenName?.Replace("\"", "\"\"") + cReplace + cAndc;
+                        strContact = strContact + cReplace + oIteamContact.NameInfo.MiddleName?.Replace("\"", "\"\"") + cReplace + cAndc;
+                        strContact = strContact + cReplace + oIteamContact.NameInfo.Surname?.Replace("\"", "\"\"") + cReplace + cAndc;
+                        strContact = strContact + cReplace + oIteamContact.NameInfo.Generation?.Replace("\"", "\"\"") + cReplace + cAndc;
                     }
                     catch
                     {
@@ -641,9 +641,9 @@ namespace ZimbraConverterWizard
                     {
 
                         // Company, department and title, in the order their comments name them.
-                        strContact = strContact + cReplace + oIteamContact.ProfessionalInfo.CompanyName + cReplace + cAndc;//Arbeit  
-                        strContact = strContact + cReplace + oIteamContact.ProfessionalInfo.DepartmentName + cReplace + cAndc;//Abteilungr
-                        strContact = strContact + cReplace + oIteamContact.ProfessionalInfo.Title + cReplace + cAndc;//Position
+                        strContact = strContact + cReplace + oIteamContact.ProfessionalInfo.CompanyName?.Replace("\"", "\"\"") + cReplace + cAndc;//Arbeit  
+                        strContact = strContact + cReplace + oIteamContact.ProfessionalInfo.DepartmentName?.Replace("\"", "\"\"") + cReplace + cAndc;//Abteilungr
+                        strContact = strContact + cReplace + oIteamContact.ProfessionalInfo.Title?.Replace("\"", "\"\"") + cReplace + cAndc;//Position
                     }
                     catch
                     {
@@ -654,7 +654,7 @@ namespace ZimbraConverterWizard
 
                     try
                     {
-                        strContact = strContact + cReplace + oIteamContact.PhysicalAddresses.WorkAddress.Street + cReplace + cAndc;//Beruflich Straße
+                        strContact = strContact + cReplace + oIteamContact.PhysicalAddresses.WorkAddress.Street?.Replace("\"", "\"\"") + cReplace + cAndc;//Beruflich Straße
                     }
                     catch
                     {
@@ -667,10 +667,10 @@ namespace ZimbraConverterWizard
                     {
                         // City, state, postal code and country come from one try block, so the
                         // catch pads four columns.
-                        strContact = strContact + cReplace + oIteamContact.PhysicalAddresses.WorkAddress.City + cReplace + cAndc;//Beruflich Ort
-                        strContact = strContact + cReplace + oIteamContact.PhysicalAddresses.WorkAddress.StateOrProvince + cReplace + cAndc;//Beruflich Bundesland
-                        strContact = strContact + cReplace + oIteamContact.PhysicalAddresses.WorkAddress.PostalCode + cReplace + cAndc;//Beruflich Post-Nr.
-                        strContact = strContact + cReplace + oIteamContact.PhysicalAddresses.WorkAddress.Country + cReplace + cAndc;//Beruflich Land
+                        strContact = strContact + cReplace + oIteamContact.PhysicalAddresses.WorkAddress.City?.Replace("\"", "\"\"") + cReplace + cAndc;//Beruflich Ort
+                        strContact = strContact + cReplace + oIteamContact.PhysicalAddresses.WorkAddress.StateOrProvince?.Replace("\"", "\"\"") + cReplace + cAndc;//Beruflich Bundesland
+                        strContact = strContact + cReplace + oIteamContact.PhysicalAddresses.WorkAddress.PostalCode?.Replace("\"", "\"\"") + cReplace + cAndc;//Beruflich Post-Nr.
+                        strContact = strContact + cReplace + oIteamContact.PhysicalAddresses.WorkAddress.Country?.Replace("\"", "\"\"") + cReplace + cAndc;//Beruflich Land
                     }
                     catch
                     {
@@ -684,7 +684,7 @@ namespace ZimbraConverterWizard
                     {
                         // The home address follows the same split as the work address: one street
                         // column, two empty lines, then four parts.
-                        strContact = strContact + cReplace + oIteamContact.PhysicalAddresses.HomeAddress.Street + cReplace + cAndc;//Privat Straße
+                        strContact = strContact + cReplace + oIteamContact.PhysicalAddresses.HomeAddress.Street?.Replace("\"", "\"\"") + cReplace + cAndc;//Privat Straße
                     }
                     catch
                     {
@@ -696,10 +696,10 @@ namespace ZimbraConverterWizard
 
                     try
                     {
-                        strContact = strContact + cReplace + oIteamContact.PhysicalAddresses.HomeAddress.City + cReplace + cAndc;//Privat Ort
-                        strContact = strContact + cReplace + oIteamContact.PhysicalAddresses.HomeAddress.StateOrProvince + cReplace + cAndc;//Privat Bundesland
-                        strContact = strContact + cReplace + oIteamContact.PhysicalAddresses.HomeAddress.PostalCode + cReplace + cAndc;//Privat Post-Nr.
-                        strContact = strContact + cReplace + oIteamContact.PhysicalAddresses.HomeAddress.Country + cReplace + cAndc;//Privat Land
+                        strContact = strContact + cReplace + oIteamContact.PhysicalAddresses.HomeAddress.City?.Replace("\"", "\"\"") + cReplace + cAndc;//Privat Ort
+                        strContact = strContact + cReplace + oIteamContact.PhysicalAddresses.HomeAddress.StateOrProvince?.Replace("\"", "\"\"") + cReplace + cAndc;//Privat Bundesland
+                        strContact = strContact + cReplace + oIteamContact.PhysicalAddresses.HomeAddress.PostalCode?.Replace("\"", "\"\"") + cReplace + cAndc;//Privat Post-Nr.
+                        strContact = strContact + cReplace + oIteamContact.PhysicalAddresses.HomeAddress.Country?.Replace("\"", "\"\"") + cReplace + cAndc;//Privat Land
                     }
                     catch
                     {
@@ -723,7 +723,7 @@ namespace ZimbraConverterWizard
                     try
                     {
                         // Business fax comes before the first business phone in this layout.
-                        strContact = strContact + cReplace + oIteamContact.ElectronicAddresses.BusinessFax.FaxNumber + cReplace + cAndc;//Fax beruflich
+                        strContact = strContact + cReplace + oIteamContact.ElectronicAddresses.BusinessFax.FaxNumber?.Replace("\"", "\"\"") + cReplace + cAndc;//Fax beruflich
                     }
                     catch
                     {
@@ -732,7 +732,7 @@ namespace ZimbraConverterWizard
 
                     try
                     {
-                        strContact = strContact + cReplace + oIteamContact.Telephones.BusinessTelephoneNumber + cReplace + cAndc;//Telefon beruflich 1
+                        strContact = strContact + cReplace + oIteamContact.Telephones.BusinessTelephoneNumber?.Replace("\"", "\"\"") + cReplace + cAndc;//Telefon beruflich 1
                     }
                     catch
                     {
@@ -748,7 +748,7 @@ namespace ZimbraConverterWizard
 
                     try
                     {
-                        strContact = strContact + cReplace + oIteamContact.Telephones.HomeTelephoneNumber + cReplace + cAndc;//Private Telefonnummer
+                        strContact = strContact + cReplace + oIteamContact.Telephones.HomeTelephoneNumber?.Replace("\"", "\"\"") + cReplace + cAndc;//Private Telefonnummer
                     }
                     catch
                     {
@@ -761,7 +761,7 @@ namespace ZimbraConverterWizard
 
                     try
                     {
-                        strContact = strContact + cReplace + oIteamContact.Telephones.MobileTelephoneNumber + cReplace + cAndc;//Handytelefonnummer
+                        strContact = strContact + cReplace + oIteamContact.Telephones.MobileTelephoneNumber?.Replace("\"", "\"\"") + cReplace + cAndc;//Handytelefonnummer
                     }
                     catch
                     {
@@ -795,7 +795,7 @@ namespace ZimbraConverterWizard
                     {
                         // Only Email1 is written in this layout. The second and third addresses
                         // are not read.
-                        strContact = strContact + cReplace + oIteamContact.ElectronicAddresses.Email1.EmailAddress + cReplace + cAndc;//E-Mail-Adresse
+                        strContact = strContact + cReplace + oIteamContact.ElectronicAddresses.Email1.EmailAddress?.Replace("\"", "\"\"") + cReplace + cAndc;//E-Mail-Adresse
                     }
                     catch
                     {
@@ -842,7 +842,7 @@ namespace ZimbraConverterWizard
                     {
                         // Notes is the last column of this layout. It is written under the column
                         // whose comment names it.
-                        strContact = strContact + cReplace + oIteamContact.PersonalInfo.Notes + cReplace + cAndc;//Privat E-Mail Zeichenmenge
+                        strContact = strContact + cReplace + oIteamContact.PersonalInfo.Notes?.Replace("\"", "\"\"") + cReplace + cAndc;//Privat E-Mail Zeichenmenge
                     }
                     catch
                     {

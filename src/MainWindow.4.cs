@@ -329,10 +329,10 @@ namespace ZimbraConverterWizard
 															if (condition)
 															{
 																// Reads up to 100 characters past the declared
-																// length when the whole text allows it. After the
-																// escape replacements it cuts the result back to num
-																// characters.
-																condition = (num + 100 < text32.Length);
+																// length when the text after the token allows it.
+																// After the escape replacements it cuts the result
+																// back to num characters.
+																condition = (num3 + text39.Length + num + 100 <= text32.Length);
 																if (condition)
 																{
 																	text18 = text32.Substring(num3 + text39.Length, num + 100);

@@ -100,6 +100,27 @@ namespace ZimbraConverterWizard
                         string strAttachFileName = "";
                         int iAttachedType = 0;
 
+                        // The folder of the parent message that attachment entries stack onto in
+                        // TmpFile. It is appended once, when the next plain entry comes or the
+                        // archive ends, unless the run was stopped.
+                        string strPendingFolder = string.Empty;
+                        Action appendPending = () =>
+                        {
+                            if (strPendingFolder.Length == 0 || this.isProcessing)
+                                return;
+                            string strParentFile = strLocaltmpPath + "//TmpFile" + temp.ToString() + ".mime";
+                            try
+                            {
+                                clientIMAP.AppendMessage(strPendingFolder, MailMessage.Load(strParentFile));
+                            }
+                            catch (Exception ex)
+                            {
+                                AppendLog("Failed to copy " + strFolderNameContact + " to " + strPendingFolder + ": " + ex.Message);
+                            }
+                            File.Delete(strParentFile);
+                            strPendingFolder = string.Empty;
+                        };
+
                         while (reader.MoveToNextEntry())
                         {
                             try
@@ -195,7 +216,9 @@ namespace ZimbraConverterWizard
                                                 folderNameOrg = strFolder.Substring(indx + 1, strFolder.Length - indx - 1);
                                                 strLastMimeName = folderNameOrg;
                                             }
-                                            string tempFileNew = strLocaltmpPath + "//TmpFile" + temp.ToString() + ".mime";
+                                            // Read from a name of its own, so that a parent message
+                                            // in TmpFile is not overwritten.
+                                            string tempFileNew = strLocaltmpPath + "//TmpSettings.mime";
                                             try
                                             {
                                                 if (System.IO.File.Exists(tempFileNew))
@@ -311,6 +334,11 @@ namespace ZimbraConverterWizard
                                 }
                                 catch { }
 
+                                // The type read from a .mime entry holds only for the entry that
+                                // follows it.
+                                if (!strFolder.ToLower().EndsWith(".mime"))
+                                    iAttachedType = 0;
+
                                 string strAttachedFile = string.Empty;
                                 bool bAttachedCreated = false;
                                 bool bIsMimeEntry = false;
@@ -342,6 +370,7 @@ namespace ZimbraConverterWizard
 
                                 if (bSelectedFilterFolder && !reader.Entry.IsDirectory && !bIsMimeEntry)
                                 {
+                                    appendPending();
                                     currentFile = strLocaltmpPath + "//TmpFile" + temp.ToString() + ".mime";
                                     if (File.Exists(currentFile))
                                         File.Delete(currentFile);
@@ -390,7 +419,10 @@ namespace ZimbraConverterWizard
                                         if (indx1 != -1)
                                         {
                                             string strAttachName = Path.GetFileName(strFolder.Substring(indx1 + 1, strFolder.Length - indx1 - 1));
-                                            string strAttachFileName1 = strLocaltmpPath + "\\" + strAttachName;
+                                            // Joined with the system's separator, so that for a
+                                            // directory entry, whose name is empty, this names the
+                                            // temp folder itself and no attachment is made.
+                                            string strAttachFileName1 = strLocaltmpPath + Path.DirectorySeparatorChar + strAttachName;
 
                                             try
                                             {
@@ -619,6 +651,12 @@ namespace ZimbraConverterWizard
 
                                         if (bCanContinue)
                                         {
+                                            if (bAttachedCreated)
+                                            {
+                                                strPendingFolder = folderPath;
+                                                continue;
+                                            }
+
                                             // Moves to a fresh TmpFile name, so attachments that
                                             // follow can no longer find this message.
                                             temp = temp + 1;
@@ -660,7 +698,10 @@ namespace ZimbraConverterWizard
                                                     {
                                                         clientIMAP.AppendMessage(folderPath, finalMsgToSave);
                                                     }
-                                                    catch { }
+                                                    catch (Exception ex)
+                                                    {
+                                                        AppendLog("Failed to copy " + strFolder + " to " + folderPath + ": " + ex.Message);
+                                                    }
                                                 }
                                             }
                                         }
@@ -676,6 +717,7 @@ namespace ZimbraConverterWizard
                             }
                             catch { }
                         }
+                        appendPending();
                     }
                     catch { }
                 }

@@ -216,8 +216,14 @@ namespace ZimbraConverterWizard
                         szName = newDir.ToString().Substring(lastPos + 1);
                     }
                     // A subfolder gets a node only if a .tgz exists somewhere beneath it at any
-                    // depth. Folders without one are left out of the tree entirely.
-                    string[] fileInfo = Directory.GetFiles(newDir, "*", SearchOption.AllDirectories);
+                    // depth. Folders without one, or that cannot be listed, are left out of the
+                    // tree entirely.
+                    string[] fileInfo = new string[0];
+                    try
+                    {
+                        fileInfo = Directory.GetFiles(newDir, "*", SearchOption.AllDirectories);
+                    }
+                    catch { }
 
                     if (fileInfo.Length > 0)
                     {
@@ -417,119 +423,126 @@ namespace ZimbraConverterWizard
                                 FolderTree.Invoke(new Add(Add1), myszMainNode, szName, 19, 20);
                                 TreeNode myszMainNode1 = LastAddedNode;
 
-                                using (Stream stream = File.OpenRead(szFolder))
+                                // An archive that cannot be opened or read is skipped, so
+                                // the archives after it still load.
+                                try
                                 {
-                                    var reader = SharpCompress.Readers.ReaderFactory.Open(stream, new ReaderOptions { LeaveStreamOpen = true });
-
-                                    bool conttinueSearch = false;
-                                    string content = string.Empty;
-
-
-                                    int counter = 0;
-                                    try
+                                    using (Stream stream = File.OpenRead(szFolder))
                                     {
-                                        while (reader.MoveToNextEntry())
+                                        var reader = SharpCompress.Readers.ReaderFactory.Open(stream, new ReaderOptions { LeaveStreamOpen = true });
+
+                                        bool conttinueSearch = false;
+                                        string content = string.Empty;
+
+
+                                        int counter = 0;
+                                        try
                                         {
-                                            counter++;
-                                            if (StopProcessing == true)
-                                                break;
-
-                                            try
+                                            while (reader.MoveToNextEntry())
                                             {
-                                                if (reader.Entry.Key.ToLower().EndsWith("index.llb.xml"))
-                                                {
+                                                counter++;
+                                                if (StopProcessing == true)
+                                                    break;
 
-                                                    string tempFile = zmf + "\\tempFile.xxx.txt";
-                                                    if (File.Exists(tempFile))
-                                                        File.Delete(tempFile);
-                                                    reader.WriteEntryToFile(tempFile, new ExtractionOptions { Overwrite = true });
-                                                    if (File.Exists(tempFile))
+                                                try
+                                                {
+                                                    if (reader.Entry.Key.ToLower().EndsWith("index.llb.xml"))
                                                     {
-                                                        conttinueSearch = true;
-                                                        Byte[] bytes = File.ReadAllBytes(tempFile);
-                                                        content = System.Text.Encoding.UTF8.GetString(bytes);
-                                                        content = content.Replace("xmlns=\"http://www.zimbra.com/schema/mailbox/1.0\"", "");
-                                                    }
-                                                    continue;
-                                                }
-                                            }
-                                            catch { }
 
-                                            try
-                                            {
-                                                string szPath = reader.Entry.Key;
-                                                if (conttinueSearch == true)
-                                                {
-                                                    conttinueSearch = false;
-                                                    szPath = content;
-                                                }
-
-                                                if (reader.Entry.IsDirectory)
-                                                {
-                                                    AddPathNodes(szPath, myszMainNode1, -1);
-                                                }
-                                                else if (szPath.ToLower().EndsWith("%2fi.msg"))
-                                                {
-                                                    string szId = "";
-                                                    int iType = -1;
-                                                    string szFolderPath = string.Empty;
-                                                    string tempFile = string.Empty;
-                                                    try
-                                                    {
-                                                        tempFile = zmf + "\\temMsgInfo.txt";
+                                                        string tempFile = zmf + "\\tempFile.xxx.txt";
                                                         if (File.Exists(tempFile))
                                                             File.Delete(tempFile);
-                                                    }
-                                                    catch
-                                                    {
-                                                        tempFile = zmf + "\\temMsgInfo" + counter.ToString() + ".txt";
+                                                        reader.WriteEntryToFile(tempFile, new ExtractionOptions { Overwrite = true });
                                                         if (File.Exists(tempFile))
-                                                            File.Delete(tempFile);
-                                                    }
-                                                    try
-                                                    {
-                                                        if (tempFile.Length > 0)
                                                         {
-                                                            reader.WriteEntryToFile(tempFile, new ExtractionOptions { Overwrite = true });
-                                                            iType = ReadFileSettings(tempFile, ref szFolderPath, ref szId);
-                                                            if (iType == 8)
+                                                            conttinueSearch = true;
+                                                            Byte[] bytes = File.ReadAllBytes(tempFile);
+                                                            content = System.Text.Encoding.UTF8.GetString(bytes);
+                                                            content = content.Replace("xmlns=\"http://www.zimbra.com/schema/mailbox/1.0\"", "");
+                                                        }
+                                                        continue;
+                                                    }
+                                                }
+                                                catch { }
+
+                                                try
+                                                {
+                                                    string szPath = reader.Entry.Key;
+                                                    if (conttinueSearch == true)
+                                                    {
+                                                        conttinueSearch = false;
+                                                        szPath = content;
+                                                    }
+
+                                                    if (reader.Entry.IsDirectory)
+                                                    {
+                                                        AddPathNodes(szPath, myszMainNode1, -1);
+                                                    }
+                                                    else if (szPath.ToLower().EndsWith("%2fi.msg"))
+                                                    {
+                                                        string szId = "";
+                                                        int iType = -1;
+                                                        string szFolderPath = string.Empty;
+                                                        string tempFile = string.Empty;
+                                                        try
+                                                        {
+                                                            tempFile = zmf + "\\temMsgInfo.txt";
+                                                            if (File.Exists(tempFile))
+                                                                File.Delete(tempFile);
+                                                        }
+                                                        catch
+                                                        {
+                                                            tempFile = zmf + "\\temMsgInfo" + counter.ToString() + ".txt";
+                                                            if (File.Exists(tempFile))
+                                                                File.Delete(tempFile);
+                                                        }
+                                                        try
+                                                        {
+                                                            if (tempFile.Length > 0)
                                                             {
-                                                                if (szFolderPath[0] == '/')
-                                                                    szFolderPath = szFolderPath.Remove(0, 1);
-                                                                int lastSlash = szFolderPath.LastIndexOf('/');
-                                                                if (lastSlash != -1)
+                                                                reader.WriteEntryToFile(tempFile, new ExtractionOptions { Overwrite = true });
+                                                                iType = ReadFileSettings(tempFile, ref szFolderPath, ref szId);
+                                                                if (iType == 8)
                                                                 {
-                                                                    szFolderPath = szFolderPath.Substring(0, lastSlash);
+                                                                    if (szFolderPath[0] == '/')
+                                                                        szFolderPath = szFolderPath.Remove(0, 1);
+                                                                    int lastSlash = szFolderPath.LastIndexOf('/');
+                                                                    if (lastSlash != -1)
+                                                                    {
+                                                                        szFolderPath = szFolderPath.Substring(0, lastSlash);
+                                                                    }
                                                                 }
                                                             }
                                                         }
-                                                    }
-                                                    catch
-                                                    { }
-                                                    int slashPos = szPath.LastIndexOf('/');
-                                                    if (slashPos != -1)
-                                                    {
-                                                        szPath = szPath.Substring(0, slashPos);
-                                                        slashPos = szPath.LastIndexOf('!');
+                                                        catch
+                                                        { }
+                                                        int slashPos = szPath.LastIndexOf('/');
                                                         if (slashPos != -1)
-                                                            szPath = szPath.Substring(0, slashPos);
-                                                        if (szFolderPath.Length > 0)
                                                         {
-                                                            szPath = szFolderPath;
+                                                            szPath = szPath.Substring(0, slashPos);
+                                                            slashPos = szPath.LastIndexOf('!');
+                                                            if (slashPos != -1)
+                                                                szPath = szPath.Substring(0, slashPos);
+                                                            if (szFolderPath.Length > 0)
+                                                            {
+                                                                szPath = szFolderPath;
+                                                            }
+                                                            AddPathNodes(szPath, myszMainNode1, iType);
                                                         }
-                                                        AddPathNodes(szPath, myszMainNode1, iType);
                                                     }
                                                 }
+                                                catch { }
                                             }
-                                            catch { }
+                                        }
+                                        catch
+                                        {
+                                            LastAddedNode.ForeColor = Color.Red;
+                                            myszMainNode1.ForeColor = Color.Red;
                                         }
                                     }
-                                    catch
-                                    {
-                                        LastAddedNode.ForeColor = Color.Red;
-                                        myszMainNode1.ForeColor = Color.Red;
-                                    }
                                 }
+                                catch
+                                { }
                             }
                         }
                         // SelectedPath is set to the first file here. FinishLoading then

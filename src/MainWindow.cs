@@ -68,10 +68,26 @@ namespace ZimbraConverterWizard
             {
                 strSourceDirectory = SourcePathTextBox.Text.Trim();
                 if (Directory.Exists(strSourceDirectory))
-                    srcMboxFiles.AddRange(Directory.GetFiles(strSourceDirectory, "*", SearchOption.AllDirectories)
-                        .Where(file => file.ToLower().EndsWith(".tgz")));
+                    AddArchives(strSourceDirectory);
             }
             return srcMboxFiles.Count > 0;
+        }
+
+        /// <summary>
+        /// Adds every .tgz in folder and its subfolders to srcMboxFiles; a folder that cannot be
+        /// listed is left out, as ScanDirectory leaves it out of the tree.
+        /// </summary>
+        private void AddArchives(string folder)
+        {
+            try
+            {
+                srcMboxFiles.AddRange(Directory.GetFiles(folder).Where(file => file.ToLower().EndsWith(".tgz")));
+                foreach (string subfolder in Directory.GetDirectories(folder))
+                    AddArchives(subfolder);
+            }
+            catch
+            {
+            }
         }
 
         /// <summary>
@@ -174,6 +190,12 @@ namespace ZimbraConverterWizard
             catch
             {
             }
+        }
+
+        /// <summary>Reads the control's text on the UI thread, from whichever thread calls.</summary>
+        private string ReadText(Control control)
+        {
+            return (string)Invoke(new Func<string>(() => control.Text));
         }
 
         /// <summary>Writes the window's settings into the settings file.</summary>

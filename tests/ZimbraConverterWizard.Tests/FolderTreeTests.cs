@@ -1,5 +1,6 @@
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Windows.Forms;
 using Xunit;
 
@@ -45,17 +46,20 @@ namespace ZimbraConverterWizard.Tests
         }
 
         [Fact]
-        public void LoadingPickedFilesPutsEachUnderItsFolder()
+        public void LoadingPickedFilesPutsEachUnderItsFolderAndSkipsOneThatIsNoArchive()
         {
             string root = Files.NewFolder();
+            string bad = Path.Combine(root, "bad.tgz");
+            File.WriteAllText(bad, "not an archive");
             string archive = Files.Archive(Path.Combine(root, "a.tgz"), Entries);
             using (MainWindow form = Ui.Show())
             {
-                Ui.Get<OpenFileDialog>(form, "ArchiveFileDialog").FileName = archive;
+                typeof(FileDialog).GetField("fileNames", BindingFlags.Instance | BindingFlags.NonPublic)
+                    .SetValue(Ui.Get<OpenFileDialog>(form, "ArchiveFileDialog"), new[] { bad, archive });
                 Ui.Set(form, "UseSelectedFiles", true);
                 TreeView tree = Load(form);
 
-                Assert.Equal(root + "(a.tgz(Inbox(Sub),Notes,Sent))", Names(tree.Nodes.Cast<TreeNode>().Single()));
+                Assert.Equal(root + "(a.tgz(Inbox(Sub),Notes,Sent),bad.tgz)", Names(tree.Nodes.Cast<TreeNode>().Single()));
             }
         }
     }

@@ -55,6 +55,19 @@ namespace ZimbraConverterWizard.Tests
             }
         }
 
+        /// <summary>The message box that is open, on whichever thread, or null.</summary>
+        public static Form MessageBox()
+        {
+            try
+            {
+                return Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.GetType().Name == "MessageBoxForm" && f.IsHandleCreated);
+            }
+            catch (InvalidOperationException)
+            {
+                return null;
+            }
+        }
+
         private static FieldInfo Field(object target, string name)
         {
             return target.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public);

@@ -21,7 +21,7 @@ if ! cmp -s "$state/ssl/mail.me.com.crt" /usr/local/share/ca-certificates/mail.m
 fi
 grep -q "mail\.me\.com" /etc/hosts || echo "127.0.0.1 mail.me.com" >> /etc/hosts
 
-cat > "$state/dovecot.conf" <<CONF
+cat > "$state/dovecot.conf.new" <<CONF
 protocols = imap
 listen = 127.0.0.1
 base_dir = $state/run
@@ -54,15 +54,20 @@ service imap-login {
   }
 }
 CONF
+mv "$state/dovecot.conf.new" "$state/dovecot.conf"
 
-if [ -f "$state/run/master.pid" ] && kill -0 "$(cat "$state/run/master.pid")" 2>/dev/null; then
+# A live server is found by its command line: a master that was killed may linger as a zombie
+# whose pid still answers, and then a reload would leave nothing listening.
+if pgrep -f "dovecot -c $state/dovecot.conf" >/dev/null; then
     dovecot -c "$state/dovecot.conf" reload
 else
-    dovecot -c "$state/dovecot.conf"
+    rm -f "$state/run/master.pid"
+    dovecot -c "$state/dovecot.conf" 2>>"$state/dovecot.log"
 fi
 for i in $(seq 50); do
     (exec 3<>/dev/tcp/127.0.0.1/993) 2>/dev/null && exit 0
     sleep 0.2
 done
-echo "IMAP stand-in did not start; see $state/dovecot.log" >&2
+echo "IMAP stand-in did not start; the end of $state/dovecot.log:" >&2
+tail -n 20 "$state/dovecot.log" >&2
 exit 1

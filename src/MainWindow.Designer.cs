@@ -13,7 +13,7 @@ namespace ZimbraConverterWizard
             this.loadButton = new System.Windows.Forms.Button();
             this.FolderTree = new System.Windows.Forms.TreeView();
             this.LoadingGroupBox = new System.Windows.Forms.GroupBox();
-            this.c5b9eedeedf2dfcda0d50050cf7b14dfe = new System.Windows.Forms.Label();
+            this.loadingItemLabel = new System.Windows.Forms.Label();
             this.LoadingButton = new System.Windows.Forms.Button();
             this.accountLabel = new System.Windows.Forms.Label();
             this.accountTextBox = new System.Windows.Forms.TextBox();
@@ -96,7 +96,7 @@ namespace ZimbraConverterWizard
             //
             // LoadingGroupBox
             //
-            this.LoadingGroupBox.Controls.Add(this.c5b9eedeedf2dfcda0d50050cf7b14dfe);
+            this.LoadingGroupBox.Controls.Add(this.loadingItemLabel);
             this.LoadingGroupBox.Controls.Add(this.LoadingButton);
             this.LoadingGroupBox.Location = new System.Drawing.Point(112, 130);
             this.LoadingGroupBox.Name = "LoadingGroupBox";
@@ -104,11 +104,11 @@ namespace ZimbraConverterWizard
             this.LoadingGroupBox.Text = "Loading";
             this.LoadingGroupBox.Visible = false;
             //
-            // c5b9eedeedf2dfcda0d50050cf7b14dfe
+            // loadingItemLabel
             //
-            this.c5b9eedeedf2dfcda0d50050cf7b14dfe.Location = new System.Drawing.Point(10, 22);
-            this.c5b9eedeedf2dfcda0d50050cf7b14dfe.Name = "c5b9eedeedf2dfcda0d50050cf7b14dfe";
-            this.c5b9eedeedf2dfcda0d50050cf7b14dfe.Size = new System.Drawing.Size(375, 20);
+            this.loadingItemLabel.Location = new System.Drawing.Point(10, 22);
+            this.loadingItemLabel.Name = "loadingItemLabel";
+            this.loadingItemLabel.Size = new System.Drawing.Size(375, 20);
             //
             // LoadingButton
             //
@@ -235,7 +235,7 @@ namespace ZimbraConverterWizard
         private System.Windows.Forms.Button loadButton;
         private System.Windows.Forms.TreeView FolderTree;
         private System.Windows.Forms.GroupBox LoadingGroupBox;
-        private System.Windows.Forms.Label c5b9eedeedf2dfcda0d50050cf7b14dfe;
+        private System.Windows.Forms.Label loadingItemLabel;
         private System.Windows.Forms.Button LoadingButton;
         private System.Windows.Forms.Label accountLabel;
         private System.Windows.Forms.TextBox accountTextBox;

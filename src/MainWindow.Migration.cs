@@ -514,7 +514,7 @@ namespace ZimbraConverterWizard
                                             tmpFolderName = tmpFolderName.Remove(0, tmpFolderName.Length - 40);
                                             tmpFolderName = "...\\" + tmpFolderName;
                                         }
-                                        this.c51681cb523a70836d25524457d817155 = tmpFolderName;
+                                        this.currentFolderCaption = tmpFolderName;
 
                                         string strFol = strFolderPath;
                                         int iSeperator = 1;
@@ -858,10 +858,10 @@ namespace ZimbraConverterWizard
         {
             // This line dereferences the field before the null check on the next line, so that
             // check never protects it.
-            this.c5b9eedeedf2dfcda0d50050cf7b14dfe.Text = strSource + ".msg";
+            this.loadingItemLabel.Text = strSource + ".msg";
             // The first node added to an empty tree becomes the root and is selected. Every later
             // node goes under treeNodes.
-            if (c5b9eedeedf2dfcda0d50050cf7b14dfe != null && FolderTree.Nodes.Count == 0)
+            if (loadingItemLabel != null && FolderTree.Nodes.Count == 0)
             {
                 LastAddedNode = FolderTree.Nodes.Add(strSource, strSource, iImage, yImage);
                 this.FolderTree.SelectedNode =

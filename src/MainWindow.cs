@@ -48,7 +48,7 @@ namespace ZimbraConverterWizard
         private List<int> c4e7969f8ceebb3e4ef01533b8d5a7e2e = new List<int>();
         private bool c70c9923f86b71282692ccc6f3a2ec7ec;
         private bool cf373058a022bc20b30a9b337bccd6cde;
-        private string c51681cb523a70836d25524457d817155;
+        private string currentFolderCaption;
 
         public MainWindow()
         {

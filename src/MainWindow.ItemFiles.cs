@@ -44,8 +44,7 @@ namespace ZimbraConverterWizard
 		{
 			try
 			{
-				bool condition = !File.Exists(filePath);
-				if (!condition)
+				if (File.Exists(filePath))
 				{
 					byte[] array = File.ReadAllBytes(filePath);
 					string @string = Encoding.UTF8.GetString(array);
@@ -54,61 +53,51 @@ namespace ZimbraConverterWizard
 					// Regex.Split treats the pooled keys as regular expressions, so any
 					// metacharacters in them are interpreted.
 					string[] array2 = Regex.Split(@string, StringPool.ReadPooledString(9986));
-					condition = (array2.Length > 0);
-					if (condition)
+					if (array2.Length > 0)
 					{
 						string text = array2[1];
 						array2 = Regex.Split(text, StringPool.ReadPooledString(9995));
-						condition = (array2.Length > 1);
-						if (condition)
+						if (array2.Length > 1)
 						{
 							string text2 = array2[1];
 							array2 = Regex.Split(text2, StringPool.ReadPooledString(9998));
-							condition = (array2.Length > 0);
-							if (condition)
+							if (array2.Length > 0)
 							{
-								condition = (array2[0] == StringPool.ReadPooledString(10001));
-								if (condition)
+								if (array2[0] == StringPool.ReadPooledString(10001))
 								{
 									string text6 = string.Empty;
 									// Passes 0, 1 and 2 read subject, firstDate and secondDate
 									// with the same lookup.
 									for (int i = 0; i < 3; i++)
 									{
-										condition = (i == 0);
-										if (condition)
+										if (i == 0)
 										{
 											text6 = StringPool.ReadPooledString(10004);
 										}
 										else
 										{
-											condition = (i == 1);
-											if (condition)
+											if (i == 1)
 											{
 												text6 = StringPool.ReadPooledString(10019);
 											}
 											else
 											{
-												condition = (i == 2);
-												if (condition)
+												if (i == 2)
 												{
 													text6 = StringPool.ReadPooledString(10028);
 												}
 											}
 										}
 										array2 = Regex.Split(@string, text6);
-										condition = (array2.Length > 0);
-										if (condition)
+										if (array2.Length > 0)
 										{
 											string text7 = array2[1];
 											array2 = Regex.Split(text7, StringPool.ReadPooledString(9995));
-											condition = (array2.Length > 1);
-											if (condition)
+											if (array2.Length > 1)
 											{
 												string text8 = array2[1];
 												array2 = Regex.Split(text8, StringPool.ReadPooledString(9998));
-												condition = (array2.Length > 0);
-												if (condition)
+												if (array2.Length > 0)
 												{
 													string text9 = array2[0];
 													char c = text9[0];
@@ -118,28 +107,24 @@ namespace ZimbraConverterWizard
 													// quoted value yields its 4 inner characters. An
 													// empty value throws on the index, and the call
 													// returns 0.
-													condition = (c == '"' && c2 == '"');
-													if (condition)
+													if (c == '"' && c2 == '"')
 													{
 														text9 = text9.Remove(0, 1);
 														text9 = text9.Remove(text9.Length - 1, 1);
 													}
-													condition = (i == 0);
-													if (condition)
+													if (i == 0)
 													{
 														subject = text9;
 													}
 													else
 													{
-														condition = (i == 1);
-														if (condition)
+														if (i == 1)
 														{
 															firstDate = text9;
 														}
 														else
 														{
-															condition = (i == 2);
-															if (condition)
+															if (i == 2)
 															{
 																secondDate = text9;
 															}
@@ -151,58 +136,49 @@ namespace ZimbraConverterWizard
 									}
 									return 8;
 								}
-								condition = (array2[0] == StringPool.ReadPooledString(10041));
-								if (condition)
+								if (array2[0] == StringPool.ReadPooledString(10041))
 								{
 									string text13 = string.Empty;
 									string text14 = string.Empty;
 									for (int j = 0; j < 2; j++)
 									{
-										condition = (j == 0);
-										if (condition)
+										if (j == 0)
 										{
 											text13 = StringPool.ReadPooledString(10004);
 										}
 										else
 										{
-											condition = (j == 1);
-											if (condition)
+											if (j == 1)
 											{
 												text13 = StringPool.ReadPooledString(10046);
 											}
 										}
 										array2 = Regex.Split(@string, text13);
-										condition = (array2.Length > 0);
-										if (condition)
+										if (array2.Length > 0)
 										{
 											string text15 = array2[1];
 											array2 = Regex.Split(text15, StringPool.ReadPooledString(9995));
-											condition = (array2.Length > 1);
-											if (condition)
+											if (array2.Length > 1)
 											{
 												string text16 = array2[1];
 												array2 = Regex.Split(text16, StringPool.ReadPooledString(9998));
-												condition = (array2.Length > 0);
-												if (condition)
+												if (array2.Length > 0)
 												{
 													string text17 = array2[0];
 													char c = text17[0];
 													char c2 = text17[text17.Length - 1];
-													condition = (c == '"' && c2 == '"');
-													if (condition)
+													if (c == '"' && c2 == '"')
 													{
 														text17 = text17.Remove(0, 1);
 														text17 = text17.Remove(text17.Length - 1, 1);
 													}
-													condition = (j == 0);
-													if (condition)
+													if (j == 0)
 													{
 														subject = text17;
 													}
 													else
 													{
-														condition = (j == 1);
-														if (condition)
+														if (j == 1)
 														{
 															text14 = text17;
 														}
@@ -216,20 +192,17 @@ namespace ZimbraConverterWizard
 									// Substring(116, 8). A missing marker leaves the ref value
 									// unchanged.
 									int num = @string.IndexOf(StringPool.ReadPooledString(10069), 0);
-									condition = (num != -1);
-									if (condition)
+									if (num != -1)
 									{
 										firstDate = @string.Substring(num + 16, 8);
 									}
 									num = @string.IndexOf(StringPool.ReadPooledString(10102), 0);
-									condition = (num != -1);
-									if (condition)
+									if (num != -1)
 									{
 										secondDate = @string.Substring(num + 16, 8);
 									}
 									array2 = Regex.Split(@string, StringPool.ReadPooledString(10135));
-									condition = (array2.Length > 0);
-									if (condition)
+									if (array2.Length > 0)
 									{
 										bool flag = false;
 										bool flag2 = false;
@@ -269,19 +242,16 @@ namespace ZimbraConverterWizard
 												bool flag10 = false;
 												bool flag11 = false;
 												string text33 = array2[k].Substring(1, 1);
-												condition = int.TryParse(text33.Trim(), out num);
-												if (condition)
+												if (int.TryParse(text33.Trim(), out num))
 												{
 													flag9 = true;
 												}
 												try
 												{
-													condition = (array2[k].Length >= 2);
-													if (condition)
+													if (array2[k].Length >= 2)
 													{
 														text33 = array2[k].Substring(2, 1);
-														condition = int.TryParse(text33.Trim(), out num);
-														if (condition)
+														if (int.TryParse(text33.Trim(), out num))
 														{
 															flag10 = true;
 														}
@@ -292,12 +262,10 @@ namespace ZimbraConverterWizard
 												}
 												try
 												{
-													condition = (array2[k].Length >= 6);
-													if (condition)
+													if (array2[k].Length >= 6)
 													{
 														text33 = array2[k].Substring(6, 1);
-														condition = int.TryParse(text33.Trim(), out num);
-														if (condition)
+														if (int.TryParse(text33.Trim(), out num))
 														{
 															flag11 = true;
 														}
@@ -312,8 +280,7 @@ namespace ZimbraConverterWizard
 												// delimiters inside the body survive. The first
 												// match sets flag, and later body tokens are
 												// ignored.
-												condition = (array2[k].IndexOf(StringPool.ReadPooledString(10150), 0) == 0 && array2[k].IndexOf(StringPool.ReadPooledString(10159), 0) != 0 && !flag);
-												if (condition)
+												if (array2[k].IndexOf(StringPool.ReadPooledString(10150), 0) == 0 && array2[k].IndexOf(StringPool.ReadPooledString(10159), 0) != 0 && !flag)
 												{
 													try
 													{
@@ -325,15 +292,13 @@ namespace ZimbraConverterWizard
 															string text39 = array2[k];
 															text39 += StringPool.ReadPooledString(9995);
 															int num3 = text32.IndexOf(text39, 0);
-															condition = (num3 != -1);
-															if (condition)
+															if (num3 != -1)
 															{
 																// Reads up to 100 characters past the declared
 																// length when the text after the token allows it.
 																// After the escape replacements it cuts the result
 																// back to num characters.
-																condition = (num3 + text39.Length + num + 100 <= text32.Length);
-																if (condition)
+																if (num3 + text39.Length + num + 100 <= text32.Length)
 																{
 																	text18 = text32.Substring(num3 + text39.Length, num + 100);
 																}
@@ -344,8 +309,7 @@ namespace ZimbraConverterWizard
 																text18 = text18.Replace(StringPool.ReadPooledString(10170), Environment.NewLine);
 																text18 = text18.Replace(StringPool.ReadPooledString(10179), Environment.NewLine);
 																text18 = text18.Replace(StringPool.ReadPooledString(10184), "\"");
-																condition = (text18.Length > num);
-																if (condition)
+																if (text18.Length > num)
 																{
 																	text18 = text18.Substring(0, num);
 																}
@@ -359,14 +323,12 @@ namespace ZimbraConverterWizard
 														// takes num characters from the next token, or joins
 														// the following tokens until num characters are
 														// collected.
-														condition = (text18.Length <= 0);
-														if (condition)
+														if (text18.Length <= 0)
 														{
 															text33 = array2[k].Replace(StringPool.ReadPooledString(10150), "");
 															num = 0;
 															int.TryParse(text33, out num);
-															condition = (num < array2[k + 1].Length);
-															if (condition)
+															if (num < array2[k + 1].Length)
 															{
 																text18 = array2[k + 1].Substring(0, num);
 																flag = true;
@@ -379,8 +341,7 @@ namespace ZimbraConverterWizard
 																	text18 += array2[num2];
 																	num2++;
 																}
-																condition = (text18.Length > num);
-																if (condition)
+																if (text18.Length > num)
 																{
 																	text18 = text18.Substring(0, num);
 																}
@@ -398,14 +359,12 @@ namespace ZimbraConverterWizard
 												// prefix is a length. The value is taken from the
 												// next token only when that length is less than the
 												// next token's length.
-												condition = (array2[k].IndexOf(StringPool.ReadPooledString(10189), 0) == 0 && !flag3);
-												if (condition)
+												if (array2[k].IndexOf(StringPool.ReadPooledString(10189), 0) == 0 && !flag3)
 												{
 													text33 = array2[k].Replace(StringPool.ReadPooledString(10189), "");
 													num = 0;
 													int.TryParse(text33, out num);
-													condition = (num < array2[k + 1].Length);
-													if (condition)
+													if (num < array2[k + 1].Length)
 													{
 														text28 = array2[k + 1].Substring(0, num);
 														flag3 = true;
@@ -413,14 +372,12 @@ namespace ZimbraConverterWizard
 												}
 												else
 												{
-													condition = (array2[k].IndexOf(StringPool.ReadPooledString(10206), 0) == 0 && flag9 && !flag8);
-													if (condition)
+													if (array2[k].IndexOf(StringPool.ReadPooledString(10206), 0) == 0 && flag9 && !flag8)
 													{
 														text33 = array2[k].Replace(StringPool.ReadPooledString(10206), "");
 														num = 0;
 														int.TryParse(text33, out num);
-														condition = (num < array2[k + 1].Length);
-														if (condition)
+														if (num < array2[k + 1].Length)
 														{
 															text19 = array2[k + 1].Substring(0, num);
 															flag8 = true;
@@ -428,14 +385,12 @@ namespace ZimbraConverterWizard
 													}
 													else
 													{
-														condition = (array2[k].IndexOf(StringPool.ReadPooledString(10209), 0) == 0 && flag10 && !flag2);
-														if (condition)
+														if (array2[k].IndexOf(StringPool.ReadPooledString(10209), 0) == 0 && flag10 && !flag2)
 														{
 															text33 = array2[k].Replace(StringPool.ReadPooledString(10209), "");
 															num = 0;
 															int.TryParse(text33, out num);
-															condition = (num < array2[k + 1].Length);
-															if (condition)
+															if (num < array2[k + 1].Length)
 															{
 																// A date is always the first 8 characters of the
 																// next token, or of the token after it when the
@@ -451,14 +406,12 @@ namespace ZimbraConverterWizard
 														}
 														else
 														{
-															condition = (array2[k].IndexOf(StringPool.ReadPooledString(10214), 0) == 0 && flag10 && !flag4);
-															if (condition)
+															if (array2[k].IndexOf(StringPool.ReadPooledString(10214), 0) == 0 && flag10 && !flag4)
 															{
 																text33 = array2[k].Replace(StringPool.ReadPooledString(10214), "");
 																num = 0;
 																int.TryParse(text33, out num);
-																condition = (num < array2[k + 1].Length);
-																if (condition)
+																if (num < array2[k + 1].Length)
 																{
 																	text21 = array2[k + 1].Substring(0, 8);
 																	flag4 = true;
@@ -471,14 +424,12 @@ namespace ZimbraConverterWizard
 															}
 															else
 															{
-																condition = (array2[k].IndexOf(StringPool.ReadPooledString(10219), 0) == 0 && flag10 && !flag6);
-																if (condition)
+																if (array2[k].IndexOf(StringPool.ReadPooledString(10219), 0) == 0 && flag10 && !flag6)
 																{
 																	text33 = array2[k].Replace(StringPool.ReadPooledString(10219), "");
 																	num = 0;
 																	int.TryParse(text33, out num);
-																	condition = (num < array2[k + 1].Length);
-																	if (condition)
+																	if (num < array2[k + 1].Length)
 																	{
 																		text25 = array2[k + 1].Substring(0, 8);
 																		// The reminder token holds 8 date characters, one
@@ -500,14 +451,12 @@ namespace ZimbraConverterWizard
 																}
 																else
 																{
-																	condition = (array2[k].IndexOf(StringPool.ReadPooledString(10232), 0) == 0 && flag9 && !flag5);
-																	if (condition)
+																	if (array2[k].IndexOf(StringPool.ReadPooledString(10232), 0) == 0 && flag9 && !flag5)
 																	{
 																		text33 = array2[k].Replace(StringPool.ReadPooledString(10235), "");
 																		num = 0;
 																		int.TryParse(text33, out num);
-																		condition = (num < array2[k + 1].Length);
-																		if (condition)
+																		if (num < array2[k + 1].Length)
 																		{
 																			text29 = array2[k + 1].Substring(0, num);
 																			flag5 = true;
@@ -515,14 +464,12 @@ namespace ZimbraConverterWizard
 																	}
 																	else
 																	{
-																		condition = (array2[k].IndexOf(StringPool.ReadPooledString(10238), 0) == 0 && flag11 && !flag7);
-																		if (condition)
+																		if (array2[k].IndexOf(StringPool.ReadPooledString(10238), 0) == 0 && flag11 && !flag7)
 																		{
 																			text33 = array2[k].Replace(StringPool.ReadPooledString(10238), "");
 																			num = 0;
 																			int.TryParse(text33, out num);
-																			condition = (num < array2[k + 1].Length);
-																			if (condition)
+																			if (num < array2[k + 1].Length)
 																			{
 																				text31 = array2[k + 1].Substring(0, num);
 																				flag7 = true;
@@ -542,20 +489,17 @@ namespace ZimbraConverterWizard
 										// Values from the header keys win. Values found in the
 										// token scan are used only when the header value is empty.
 										string text34 = subject;
-										condition = (text34.Length == 0 && text19.Length > 0);
-										if (condition)
+										if (text34.Length == 0 && text19.Length > 0)
 										{
 											text34 = text19;
 										}
 										string text35 = firstDate;
 										string text36 = secondDate;
-										condition = (firstDate.Length == 0 && text20.Length > 0);
-										if (condition)
+										if (firstDate.Length == 0 && text20.Length > 0)
 										{
 											text35 = text20;
 										}
-										condition = (secondDate.Length == 0 && text21.Length > 0);
-										if (condition)
+										if (secondDate.Length == 0 && text21.Length > 0)
 										{
 											text36 = text21;
 										}
@@ -574,8 +518,7 @@ namespace ZimbraConverterWizard
 										string dateTimeString = string.Empty;
 										try
 										{
-											condition = flag6;
-											if (condition)
+											if (flag6)
 											{
 												// text27 holds the date at 0-7 and a separator at 8,
 												// then two-character groups at 9, 11 and 13. A value
@@ -609,8 +552,7 @@ namespace ZimbraConverterWizard
 										catch
 										{
 										}
-										condition = (dateTimeString.Length > 0);
-										if (condition)
+										if (dateTimeString.Length > 0)
 										{
 											try
 											{
@@ -621,8 +563,7 @@ namespace ZimbraConverterWizard
 											{
 											}
 										}
-										condition = (text14.Length > 0);
-										if (condition)
+										if (text14.Length > 0)
 										{
 											try
 											{
@@ -637,8 +578,7 @@ namespace ZimbraConverterWizard
 											{
 											}
 										}
-										condition = flag3;
-										if (condition)
+										if (flag3)
 										{
 											try
 											{
@@ -650,46 +590,39 @@ namespace ZimbraConverterWizard
 											{
 											}
 										}
-										condition = (text18.Length > 0);
-										if (condition)
+										if (text18.Length > 0)
 										{
 											item.Body = text18;
 										}
 										// A status that matches none of the five pooled names
 										// leaves Status unchanged.
-										condition = (text31.Length > 0);
-										if (condition)
+										if (text31.Length > 0)
 										{
-											condition = (text31 == StringPool.ReadPooledString(10270));
-											if (condition)
+											if (text31 == StringPool.ReadPooledString(10270))
 											{
 												item.Status = Aspose.Email.Mapi.MapiTaskStatus.InProgress;
 											}
 											else
 											{
-												condition = (text31 == StringPool.ReadPooledString(10279));
-												if (condition)
+												if (text31 == StringPool.ReadPooledString(10279))
 												{
 													item.Status = Aspose.Email.Mapi.MapiTaskStatus.Complete;
 												}
 												else
 												{
-													condition = (text31 == StringPool.ReadPooledString(10288));
-													if (condition)
+													if (text31 == StringPool.ReadPooledString(10288))
 													{
 														item.Status = Aspose.Email.Mapi.MapiTaskStatus.Waiting;
 													}
 													else
 													{
-														condition = (text31 == StringPool.ReadPooledString(10303));
-														if (condition)
+														if (text31 == StringPool.ReadPooledString(10303))
 														{
 															item.Status = Aspose.Email.Mapi.MapiTaskStatus.NotStarted;
 														}
 														else
 														{
-															condition = (text31 == StringPool.ReadPooledString(10312));
-															if (condition)
+															if (text31 == StringPool.ReadPooledString(10312))
 															{
 																item.Status = Aspose.Email.Mapi.MapiTaskStatus.Deferred;
 															}
@@ -730,26 +663,22 @@ namespace ZimbraConverterWizard
 			int result = 0;
 			try
 			{
-				bool condition = !File.Exists(filePath);
-				if (!condition)
+				if (File.Exists(filePath))
 				{
 					byte[] array = File.ReadAllBytes(filePath);
 					string @string = Encoding.UTF8.GetString(array);
 					try
 					{
 						string[] array2 = Regex.Split(@string, StringPool.ReadPooledString(9986));
-						condition = (array2.Length > 0);
-						if (condition)
+						if (array2.Length > 0)
 						{
 							string text = array2[1];
 							array2 = Regex.Split(text, StringPool.ReadPooledString(9995));
-							condition = (array2.Length > 1);
-							if (condition)
+							if (array2.Length > 1)
 							{
 								string text2 = array2[1];
 								array2 = Regex.Split(text2, StringPool.ReadPooledString(9998));
-								condition = (array2.Length > 0);
-								if (condition)
+								if (array2.Length > 0)
 								{
 									result = Convert.ToInt32(array2[0]);
 								}
@@ -762,18 +691,15 @@ namespace ZimbraConverterWizard
 					try
 					{
 						string[] array2 = Regex.Split(@string, StringPool.ReadPooledString(10329));
-						condition = (array2.Length > 0);
-						if (condition)
+						if (array2.Length > 0)
 						{
 							string text3 = array2[1];
 							array2 = Regex.Split(text3, StringPool.ReadPooledString(9995));
-							condition = (array2.Length > 1);
-							if (condition)
+							if (array2.Length > 1)
 							{
 								string text4 = array2[1];
 								array2 = Regex.Split(text4, StringPool.ReadPooledString(9998));
-								condition = (array2.Length > 0);
-								if (condition)
+								if (array2.Length > 0)
 								{
 									secondValue = array2[0];
 								}
@@ -786,18 +712,15 @@ namespace ZimbraConverterWizard
 					try
 					{
 						string[] array2 = Regex.Split(@string, StringPool.ReadPooledString(10019));
-						condition = (array2.Length > 0);
-						if (condition)
+						if (array2.Length > 0)
 						{
 							string text5 = array2[1];
 							array2 = Regex.Split(text5, StringPool.ReadPooledString(9995));
-							condition = (array2.Length > 1);
-							if (condition)
+							if (array2.Length > 1)
 							{
 								string text6 = array2[1];
 								array2 = Regex.Split(text6, StringPool.ReadPooledString(9998));
-								condition = (array2.Length > 0);
-								if (condition)
+								if (array2.Length > 0)
 								{
 									string text7 = string.Empty;
 									string text8 = array2[0];
@@ -805,8 +728,7 @@ namespace ZimbraConverterWizard
 									// pieces before the last are joined. The opening quote is then
 									// removed and the final character dropped.
 									int num = array2.Length - 1;
-									condition = (num > 1);
-									if (condition)
+									if (num > 1)
 									{
 										text7 = array2[num];
 									}
@@ -814,11 +736,9 @@ namespace ZimbraConverterWizard
 									{
 										text7 = array2[0];
 									}
-									condition = (text8[0] == '"' && text7[text7.Length - 1] == '"');
-									if (condition)
+									if (text8[0] == '"' && text7[text7.Length - 1] == '"')
 									{
-										condition = (num == 1);
-										if (condition)
+										if (num == 1)
 										{
 											text8 = text8.Remove(0, 1);
 											text8 = text8.Remove(text8.Length - 1, 1);
@@ -829,8 +749,7 @@ namespace ZimbraConverterWizard
 											for (int i = 0; i < num; i++)
 											{
 												text9 += array2[i];
-												condition = (i == 0);
-												if (condition)
+												if (i == 0)
 												{
 													text9 = text8.Remove(0, 1);
 												}
@@ -839,18 +758,15 @@ namespace ZimbraConverterWizard
 											text8 = text9;
 										}
 									}
-									condition = (text8.Length > 0);
-									if (condition)
+									if (text8.Length > 0)
 									{
 										// One leading and one trailing slash are removed, so
 										// "/a/b/" becomes "a/b".
-										condition = (text8[0] == '/');
-										if (condition)
+										if (text8[0] == '/')
 										{
 											text8 = text8.Remove(0, 1);
 										}
-										condition = (text8[text8.Length - 1] == '/');
-										if (condition)
+										if (text8[text8.Length - 1] == '/')
 										{
 											text8 = text8.Remove(text8.Length - 1, 1);
 										}
@@ -883,8 +799,7 @@ namespace ZimbraConverterWizard
 				FileStream fileStream = null;
 				string path = this.outputDirectory + StringPool.ReadPooledString(831);
 				FileInfo fileInfo = new FileInfo(path);
-				bool condition = !fileInfo.Exists;
-				if (condition)
+				if (!fileInfo.Exists)
 				{
 					fileStream = fileInfo.Create();
 				}

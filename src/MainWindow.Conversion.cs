@@ -19,10 +19,10 @@ namespace ZimbraConverterWizard
             {
                 if ((ReadText(accountTextBox).Trim() == string.Empty) || (ReadText(passwordTextBox).Trim() == string.Empty))
                 {
-                    string STR_enter_zimbra_uid = "Please enter Zimbra Login ID (i.e. user@domain.com) & Password before proceed.";
-                    MessageBoxButtons STR_msgBtns = MessageBoxButtons.OK;
-                    DialogResult STR_msgRes = System.Windows.Forms.MessageBox.Show(STR_enter_zimbra_uid, DialogTitle,
-                        STR_msgBtns, MessageBoxIcon.Exclamation);
+                    string message = "Please enter Zimbra Login ID (i.e. user@domain.com) & Password before proceed.";
+                    MessageBoxButtons buttons = MessageBoxButtons.OK;
+                    System.Windows.Forms.MessageBox.Show(message, DialogTitle,
+                        buttons, MessageBoxIcon.Exclamation);
 
                     ResetUiState();
                     return;
@@ -104,10 +104,10 @@ namespace ZimbraConverterWizard
                     {
                         imapClient.Dispose();
                         Invoke(new RefreshHandler(() => outputPathTextBox.Text = string.Empty));
-                        string STR_enter_zimbra_uid = "Please check Zimbra UserId and Password.";
-                        MessageBoxButtons STR_msgBtns = MessageBoxButtons.OK;
-                        DialogResult STR_msgRes = System.Windows.Forms.MessageBox.Show(STR_enter_zimbra_uid, DialogTitle,
-                            STR_msgBtns, MessageBoxIcon.Exclamation);
+                        string message = "Please check Zimbra UserId and Password.";
+                        MessageBoxButtons buttons = MessageBoxButtons.OK;
+                        System.Windows.Forms.MessageBox.Show(message, DialogTitle,
+                            buttons, MessageBoxIcon.Exclamation);
 
                         ResetUiState();
                         return;
@@ -119,10 +119,10 @@ namespace ZimbraConverterWizard
             }
             catch (Exception)
             {
-                string STR_enter_zimbra_uid = "Please check Zimbra account credentials or check for valid folder path name or visit www.support.example for further information.";
-                MessageBoxButtons STR_msgBtns = MessageBoxButtons.OK;
-                DialogResult STR_msgRes = System.Windows.Forms.MessageBox.Show(STR_enter_zimbra_uid, DialogTitle,
-                    STR_msgBtns, MessageBoxIcon.Exclamation);
+                string message = "Please check Zimbra account credentials or check for valid folder path name or visit www.support.example for further information.";
+                MessageBoxButtons buttons = MessageBoxButtons.OK;
+                System.Windows.Forms.MessageBox.Show(message, DialogTitle,
+                    buttons, MessageBoxIcon.Exclamation);
 
                 ResetUiState();
             }
@@ -191,7 +191,7 @@ namespace ZimbraConverterWizard
 
 					finalpathDirectory = finalpathDirectory + @"\" + timeStamp;
 
-					DirectoryInfo di = Directory.CreateDirectory(finalpathDirectory);
+					Directory.CreateDirectory(finalpathDirectory);
 
 					outputPathTextBox.Text = finalpathDirectory;
 
@@ -255,7 +255,7 @@ namespace ZimbraConverterWizard
 			String filename = string.Empty;
 
 			String subPart = string.Empty;
-			string NameThePart = string.Empty;
+			string fromPart = string.Empty;
 			string dayPart = string.Empty;
 			string monPart = string.Empty;
 			string yrPart = string.Empty;
@@ -270,8 +270,6 @@ namespace ZimbraConverterWizard
 				{
 					// replace : * "? > < ; | " of message subject and fromName 
 					subPart = msg.Subject.ToString();
-
-					string temp = subPart.Trim();
 
 					// Each listed character becomes '_', so "Re: Hi" becomes "Re_ Hi".
 					subPart = subPart.Replace(':', '_');
@@ -295,21 +293,19 @@ namespace ZimbraConverterWizard
 				// This is required as some messages don't have specified from(Sender)
 				if (msg.From.ToString().Length > 0)
 				{
-					NameThePart = msg.From.ToString();
+					fromPart = msg.From.ToString();
 
-					string temFrom = NameThePart.Trim();
-
-					NameThePart = NameThePart.Replace(':', '_');
-					NameThePart = NameThePart.Replace('*', '_');
-					NameThePart = NameThePart.Replace('?', '_');
-					NameThePart = NameThePart.Replace('>', '_');
-					NameThePart = NameThePart.Replace('<', '_');
-					NameThePart = NameThePart.Replace('|', '_');
-					NameThePart = NameThePart.Replace('"', '_');
-					NameThePart = NameThePart.Replace('\\', '_');
-					NameThePart = NameThePart.Replace('/', '_');
-					NameThePart = NameThePart.Replace('\t', '_');
-					NameThePart = NameThePart.Replace('\n', '_');
+					fromPart = fromPart.Replace(':', '_');
+					fromPart = fromPart.Replace('*', '_');
+					fromPart = fromPart.Replace('?', '_');
+					fromPart = fromPart.Replace('>', '_');
+					fromPart = fromPart.Replace('<', '_');
+					fromPart = fromPart.Replace('|', '_');
+					fromPart = fromPart.Replace('"', '_');
+					fromPart = fromPart.Replace('\\', '_');
+					fromPart = fromPart.Replace('/', '_');
+					fromPart = fromPart.Replace('\t', '_');
+					fromPart = fromPart.Replace('\n', '_');
 				}
 			}
 			catch
@@ -336,19 +332,19 @@ namespace ZimbraConverterWizard
 			}
 			else if (nameFormatIndex == 1)
 			{
-				filename = NameThePart + "_" + subPart + "_" + yrPart + "_" + monPart + "_" + dayPart;
+				filename = fromPart + "_" + subPart + "_" + yrPart + "_" + monPart + "_" + dayPart;
 			}
 			else if (nameFormatIndex == 2)
 			{
-				filename = NameThePart + "_" + subPart + "_" + dayPart + "_" + monPart + "_" + yrPart;
+				filename = fromPart + "_" + subPart + "_" + dayPart + "_" + monPart + "_" + yrPart;
 			}
 			else if (nameFormatIndex == 3)
 			{
-				filename = dayPart + "_" + monPart + "_" + yrPart + "_" + NameThePart + "_" + subPart;
+				filename = dayPart + "_" + monPart + "_" + yrPart + "_" + fromPart + "_" + subPart;
 			}
 			else if (nameFormatIndex == 4)
 			{
-				filename = yrPart + "_" + monPart + "_" + dayPart + "-" + hrPart + "_" + minPart + "_" + secPart + "_" + NameThePart + "_" + subPart;
+				filename = yrPart + "_" + monPart + "_" + dayPart + "-" + hrPart + "_" + minPart + "_" + secPart + "_" + fromPart + "_" + subPart;
 			}
 			else if (nameFormatIndex == 5)
 			{
@@ -356,15 +352,15 @@ namespace ZimbraConverterWizard
 			}
 			else if (nameFormatIndex == 6)
 			{
-				filename = NameThePart + "_" + yrPart + "_" + monPart + "_" + dayPart + "_" + hrPart + minPart;
+				filename = fromPart + "_" + yrPart + "_" + monPart + "_" + dayPart + "_" + hrPart + minPart;
 			}
 			else if (nameFormatIndex == 7)
 			{
-				filename = monPart + "_" + dayPart + "_" + yrPart + "_" + subPart + "_" + NameThePart;
+				filename = monPart + "_" + dayPart + "_" + yrPart + "_" + subPart + "_" + fromPart;
 			}
 			else if (nameFormatIndex == 8)
 			{
-				filename = yrPart + "_" + monPart + "_" + dayPart + "_" + NameThePart + "_" + subPart;
+				filename = yrPart + "_" + monPart + "_" + dayPart + "_" + fromPart + "_" + subPart;
 			}
 			else if (nameFormatIndex == 9)
 			{
@@ -395,26 +391,26 @@ namespace ZimbraConverterWizard
 							break;
 						}
 
-						string uName = string.Empty;
-						// uName is the file name without its extension, so "D:\mail\Work.mbx"
+						string archiveName = string.Empty;
+						// archiveName is the file name without its extension, so "D:\mail\Work.mbx"
 						// gives "Work". Without a directory separator it stays empty and the path
 						// ends in "/".
 						int lastSlash = srcMboxFiles[i].ToString().LastIndexOf(Path.DirectorySeparatorChar);
 						if (lastSlash != -1)
 						{
-							uName = srcMboxFiles[i].ToString().Substring(lastSlash + 1);
-							uName = Path.GetFileNameWithoutExtension(uName);
+							archiveName = srcMboxFiles[i].ToString().Substring(lastSlash + 1);
+							archiveName = Path.GetFileNameWithoutExtension(archiveName);
 						}
 
 						// "/" separates the top-level folder from the mailbox subfolder on the
 						// server.
-						String importFolder = ReadText(outputPathTextBox) + @"/" + uName;
+						String importFolder = ReadText(outputPathTextBox) + @"/" + archiveName;
 
 						if (!client.ExistFolder(importFolder))
 						{
 							client.CreateFolder(importFolder);
 						}
-						ReadFolderStructure(11, null, importFolder, srcMboxFiles[i].ToString(), uName, client);
+						ReadFolderStructure(11, null, importFolder, srcMboxFiles[i].ToString(), archiveName, client);
 						try
 						{
 							client.Dispose();
@@ -427,7 +423,7 @@ namespace ZimbraConverterWizard
 					{
 						if (client != null)
 							client.Dispose();
-						DialogResult stopLog = System.Windows.Forms.MessageBox.Show(ex.Message);
+						System.Windows.Forms.MessageBox.Show(ex.Message);
 
 						ResetUiState();
 						return;
@@ -437,18 +433,18 @@ namespace ZimbraConverterWizard
 				if (pstStorage != null)
 					pstStorage.Dispose();
 
-				string actn = string.Empty;
+				string action = string.Empty;
 				if (isProcessing == true)
-					actn = "cancel";
+					action = "cancel";
 				else
-					actn = "complete";
+					action = "complete";
 
-				string temExptr = ReadText(outputPathTextBox).Trim();
-				string actnMsg = "Zimbra Export operation " + actn + " on:" + temExptr;
+				string exportTarget = ReadText(outputPathTextBox).Trim();
+				string actionMessage = "Zimbra Export operation " + action + " on:" + exportTarget;
 
 				try
 				{
-					String newFileData = "Zimbra Import operation on:" + temExptr;
+					String newFileData = "Zimbra Import operation on:" + exportTarget;
 					AppendLog(newFileData);
 					if (isProcessing == true)
 						AppendLog("Zimbra Import operation cancelled.");
@@ -459,17 +455,17 @@ namespace ZimbraConverterWizard
 				{
 				}
 				ResetUiState();
-				DialogResult stopWrite = TopMostMessageBox.Show(actnMsg, DialogTitle);
+				TopMostMessageBox.Show(actionMessage, DialogTitle);
 
 				if (showSummary == true)
 				{
 					String finalData = "You can now switch off your Yahoo Account.";
-					DialogResult stopWrite4 = TopMostMessageBox.Show(finalData, DialogTitle);
+					TopMostMessageBox.Show(finalData, DialogTitle);
 				}
 			}
 			catch (Exception exe)
 			{
-				DialogResult stopLog = System.Windows.Forms.MessageBox.Show(exe.Message);
+				System.Windows.Forms.MessageBox.Show(exe.Message);
 
 				ResetUiState();
 			}

@@ -11,10 +11,10 @@ namespace ZimbraConverterWizard
     public partial class MainWindow : Form
     {
         /// <summary>
-        /// This signature lets Add1 be passed to Control.Invoke with the parent node, text and two
+        /// This signature lets AddNode be passed to Control.Invoke with the parent node, text and two
         /// image indexes.
         /// </summary>
-        public delegate void Add(TreeNode treeNodes, string strSource, int iImage, int yImage);
+        public delegate void AddNodeHandler(TreeNode treeNodes, string strSource, int iImage, int iSelectedImage);
 
         /// <summary>
         /// This walks one folder level on the worker thread. Each .tgz here becomes an archive node
@@ -48,9 +48,9 @@ namespace ZimbraConverterWizard
                         {
                             szName = newDir.ToString().Substring(lastPos + 1);
                         }
-                        // Control.Invoke waits for Add1 to finish on the UI thread, so
+                        // Control.Invoke waits for AddNode to finish on the UI thread, so
                         // LastAddedNode is read only after that call has returned.
-                        FolderTree.Invoke(new Add(Add1), _rtNode, szName, 19, 20);
+                        FolderTree.Invoke(new AddNodeHandler(AddNode), _rtNode, szName, 19, 20);
                         TreeNode myszMainNode = LastAddedNode;
                         try
                         {
@@ -239,7 +239,7 @@ namespace ZimbraConverterWizard
                         }
                         if (bSearch)
                         {
-                            FolderTree.Invoke(new Add(Add1), _rtNode, szName, 6, 6);
+                            FolderTree.Invoke(new AddNodeHandler(AddNode), _rtNode, szName, 6, 6);
                             TreeNode myszMainNode = LastAddedNode;
                             ScanDirectory(newDir, myszMainNode);
                         }
@@ -325,7 +325,7 @@ namespace ZimbraConverterWizard
                     // dir as their key.
                     if (!_rtNode.Nodes.ContainsKey(dir))
                     {
-                        FolderTree.Invoke(new Add(Add1), _rtNode, dir, newType, newType);
+                        FolderTree.Invoke(new AddNodeHandler(AddNode), _rtNode, dir, newType, newType);
                         folderNode = LastAddedNode;
                     }
                     else
@@ -380,7 +380,7 @@ namespace ZimbraConverterWizard
                 if (UseSelectedFiles == false)
                 {
                     ArchiveCount = 0;
-                    FolderTree.Invoke(new Add(Add1), null, strSourceDirectory, 0, 0);
+                    FolderTree.Invoke(new AddNodeHandler(AddNode), null, strSourceDirectory, 0, 0);
                     TreeNode myszMainNode = LastAddedNode;
                     ScanDirectory(strSourceDirectory, myszMainNode);
                     FinishLoading();
@@ -400,7 +400,7 @@ namespace ZimbraConverterWizard
                         {
                             m_szFolders = strArr[0].ToString().Substring(0, lastPos1 + 1);
                             strSourceDirectory = strArr[0].ToString().Substring(0, lastPos1);
-                            FolderTree.Invoke(new Add(Add1), null, strSourceDirectory, 0, 0);
+                            FolderTree.Invoke(new AddNodeHandler(AddNode), null, strSourceDirectory, 0, 0);
                             TreeNode myszMainNode = LastAddedNode;
                             for (int i = 0; i < count; i++)
                             {
@@ -420,7 +420,7 @@ namespace ZimbraConverterWizard
                                         szName = szName.Replace(".tgz.", "");
                                 }
 
-                                FolderTree.Invoke(new Add(Add1), myszMainNode, szName, 19, 20);
+                                FolderTree.Invoke(new AddNodeHandler(AddNode), myszMainNode, szName, 19, 20);
                                 TreeNode myszMainNode1 = LastAddedNode;
 
                                 // An archive that cannot be opened or read is skipped, so

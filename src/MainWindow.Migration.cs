@@ -30,7 +30,6 @@ namespace ZimbraConverterWizard
                 addProgressMax(0);
                 // Whenever a message is appended, folderPath is reset from strIMAPParent and then
                 // walked down again, so each entry builds its IMAP path from the same root.
-                ImapClient clientIMAP = clientImap;
                 string strIMAPParent = folderPath;
                 int iPathIndex = -1;
 
@@ -40,7 +39,7 @@ namespace ZimbraConverterWizard
                 // Bumped only after a message passes the per-folder cap. Until then every TmpFile
                 // copy for the current message reuses the same name, which is what lets a later
                 // attachment entry find the message it belongs to.
-                int temp = 0;// counter for attachment
+                int iTmpFileNumber = 0;// counter for attachment
                 string strLocaltmpPath = System.IO.Path.GetTempPath();
                 strLocaltmpPath = strLocaltmpPath + "//" + "TmpFileNew//";
 
@@ -70,7 +69,7 @@ namespace ZimbraConverterWizard
                 }
                 catch { }
 
-                using (FileStream fStreem = File.OpenRead(strTreePath))
+                using (FileStream archiveStream = File.OpenRead(strTreePath))
                 {
                     try
                     {
@@ -84,8 +83,8 @@ namespace ZimbraConverterWizard
                         // Opens the archive forward-only, so each entry can be written out only
                         // while it is the current entry. That is why every entry is copied to a
                         // temp file before any decision about it is made.
-                        IReader reader = ReaderFactory.Open(fStreem, new ReaderOptions { LeaveStreamOpen = true });
-                        bool bMIMEForamt = false;
+                        IReader reader = ReaderFactory.Open(archiveStream, new ReaderOptions { LeaveStreamOpen = true });
+                        bool bMimeFormat = false;
                         string strMimeContent = string.Empty;
                         string strFolderNameContact = string.Empty;
                         string strMailFrom = string.Empty;
@@ -108,10 +107,10 @@ namespace ZimbraConverterWizard
                         {
                             if (strPendingFolder.Length == 0 || this.isProcessing)
                                 return;
-                            string strParentFile = strLocaltmpPath + "//TmpFile" + temp.ToString() + ".mime";
+                            string strParentFile = strLocaltmpPath + "//TmpFile" + iTmpFileNumber.ToString() + ".mime";
                             try
                             {
-                                clientIMAP.AppendMessage(strPendingFolder, MailMessage.Load(strParentFile));
+                                clientImap.AppendMessage(strPendingFolder, MailMessage.Load(strParentFile));
                             }
                             catch (Exception ex)
                             {
@@ -155,7 +154,7 @@ namespace ZimbraConverterWizard
                                         reader.WriteEntryToFile(currentFile, new SharpCompress.Common.ExtractionOptions { Overwrite = true });
                                         if (System.IO.File.Exists(currentFile))
                                         {
-                                            bMIMEForamt = true;
+                                            bMimeFormat = true;
 
                                             byte[] arrayFiles = System.IO.File.ReadAllBytes(currentFile);
                                             strMimeContent = System.Text.Encoding.UTF8.GetString(arrayFiles);
@@ -174,9 +173,9 @@ namespace ZimbraConverterWizard
                                 {
                                     strFolderPath = reader.Entry.Key;
 
-                                    if (bMIMEForamt)
+                                    if (bMimeFormat)
                                     {
-                                        bMIMEForamt = false;
+                                        bMimeFormat = false;
                                         strFolderPath = strMimeContent;
                                     }
 
@@ -218,13 +217,13 @@ namespace ZimbraConverterWizard
                                             }
                                             // Read from a name of its own, so that a parent message
                                             // in TmpFile is not overwritten.
-                                            string tempFileNew = strLocaltmpPath + "//TmpSettings.mime";
+                                            string strSettingsFile = strLocaltmpPath + "//TmpSettings.mime";
                                             try
                                             {
-                                                if (System.IO.File.Exists(tempFileNew))
-                                                    System.IO.File.Delete(tempFileNew);
-                                                System.IO.File.Copy(strEntryFile, tempFileNew, true);
-                                                iAttachedType = ReadFileSettings(tempFileNew, ref strLastFolder, ref strAttachFileName);
+                                                if (System.IO.File.Exists(strSettingsFile))
+                                                    System.IO.File.Delete(strSettingsFile);
+                                                System.IO.File.Copy(strEntryFile, strSettingsFile, true);
+                                                iAttachedType = ReadFileSettings(strSettingsFile, ref strLastFolder, ref strAttachFileName);
 
                                                 if (iAttachedType == 8)
                                                 {
@@ -371,10 +370,10 @@ namespace ZimbraConverterWizard
                                 if (bSelectedFilterFolder && !reader.Entry.IsDirectory && !bIsMimeEntry)
                                 {
                                     appendPending();
-                                    currentFile = strLocaltmpPath + "//TmpFile" + temp.ToString() + ".mime";
+                                    currentFile = strLocaltmpPath + "//TmpFile" + iTmpFileNumber.ToString() + ".mime";
                                     if (File.Exists(currentFile))
                                         File.Delete(currentFile);
-                                    currentFile = strLocaltmpPath + "//TmpFile" + temp.ToString() + ".mime";
+                                    currentFile = strLocaltmpPath + "//TmpFile" + iTmpFileNumber.ToString() + ".mime";
                                     try
                                     {
                                         if (System.IO.File.Exists(currentFile))
@@ -422,21 +421,21 @@ namespace ZimbraConverterWizard
                                             // Joined with the system's separator, so that for a
                                             // directory entry, whose name is empty, this names the
                                             // temp folder itself and no attachment is made.
-                                            string strAttachFileName1 = strLocaltmpPath + Path.DirectorySeparatorChar + strAttachName;
+                                            string strAttachTempPath = strLocaltmpPath + Path.DirectorySeparatorChar + strAttachName;
 
                                             try
                                             {
-                                                if (System.IO.File.Exists(strAttachFileName1))
-                                                    File.Delete(strAttachFileName1);
+                                                if (System.IO.File.Exists(strAttachTempPath))
+                                                    File.Delete(strAttachTempPath);
 
-                                                File.Copy(strEntryFile, strAttachFileName1, true);
+                                                File.Copy(strEntryFile, strAttachTempPath, true);
                                             }
                                             catch
                                             { }
-                                            if (File.Exists(strAttachFileName1))
+                                            if (File.Exists(strAttachTempPath))
                                             {
                                                 strLocalFolderName = string.Empty;
-                                                strAttachedFile = strLocaltmpPath + "//TmpFile" + temp.ToString() + ".mime";
+                                                strAttachedFile = strLocaltmpPath + "//TmpFile" + iTmpFileNumber.ToString() + ".mime";
                                                 // If the parent message file still exists, the
                                                 // attachment is added to it. Otherwise a new message
                                                 // is built from the saved sender and folder name, so
@@ -445,7 +444,7 @@ namespace ZimbraConverterWizard
                                                 if (File.Exists(strAttachedFile))
                                                 {
                                                     MailMessage newMessage = MailMessage.Load(strAttachedFile);
-                                                    Attachment newAttachment = new Attachment(strAttachFileName1);
+                                                    Attachment newAttachment = new Attachment(strAttachTempPath);
                                                     newMessage.Attachments.Add(newAttachment);
                                                     newMessage.Save(strAttachedFile);
                                                 }
@@ -456,7 +455,7 @@ namespace ZimbraConverterWizard
                                                     newMessage.To = strMailFrom;
                                                     newMessage.Subject = strFolderNameContact;
                                                     newMessage.Date = DateTime.Today;
-                                                    Attachment newAttachment = new Attachment(strAttachFileName1);
+                                                    Attachment newAttachment = new Attachment(strAttachTempPath);
                                                     newMessage.AddAttachment(newAttachment);
 
                                                     // Saved as a read MAPI message under the .mime name.
@@ -481,7 +480,7 @@ namespace ZimbraConverterWizard
                                         currentFile = strAttachedFile;
                                     else if (objextraTask == null)
                                     {
-                                        currentFile = strLocaltmpPath + "//TmpFile" + temp.ToString() + ".mime";
+                                        currentFile = strLocaltmpPath + "//TmpFile" + iTmpFileNumber.ToString() + ".mime";
                                         try
                                         {
                                             if (File.Exists(currentFile))
@@ -517,7 +516,7 @@ namespace ZimbraConverterWizard
                                         this.currentFolderCaption = tmpFolderName;
 
                                         string strFol = strFolderPath;
-                                        int iSeperator = 1;
+                                        int iSeparator = 1;
                                         if (iSavingType == 11)
                                         {
                                             if (bSelectedFilterFolder)
@@ -530,26 +529,26 @@ namespace ZimbraConverterWizard
                                                     // check or the create fails, the segment is still
                                                     // added to the path, so the append targets the
                                                     // expected folder anyway.
-                                                    while (iSeperator != -1)
+                                                    while (iSeparator != -1)
                                                     {
-                                                        iSeperator = strFol.IndexOf('\\');
-                                                        if (iSeperator != -1)
+                                                        iSeparator = strFol.IndexOf('\\');
+                                                        if (iSeparator != -1)
                                                         {
-                                                            String newFol = strFol.Substring(0, iSeperator);
+                                                            String newFol = strFol.Substring(0, iSeparator);
 
-                                                            int sFolderTypeMail = newFol.IndexOf('!', 0);
-                                                            if (sFolderTypeMail != -1)
+                                                            int iSuffixPos = newFol.IndexOf('!', 0);
+                                                            if (iSuffixPos != -1)
                                                             {
-                                                                newFol = newFol.Remove(sFolderTypeMail, newFol.Length - sFolderTypeMail);
+                                                                newFol = newFol.Remove(iSuffixPos, newFol.Length - iSuffixPos);
                                                             }
 
                                                             try
                                                             {
                                                                 string strIMAPSubFolder = folderPath + "/" + newFol;
 
-                                                                if (clientIMAP.ExistFolder(strIMAPSubFolder) == false)
+                                                                if (clientImap.ExistFolder(strIMAPSubFolder) == false)
                                                                 {
-                                                                    clientIMAP.CreateFolder(strIMAPSubFolder);
+                                                                    clientImap.CreateFolder(strIMAPSubFolder);
                                                                     folderPath = folderPath + '/' + newFol;
                                                                 }
                                                                 else
@@ -564,14 +563,14 @@ namespace ZimbraConverterWizard
 
                                                             // Drops the segment just handled along with its '\',
                                                             // for example "A\B\C" becomes "B\C".
-                                                            strFol = strFol.Remove(0, iSeperator + 1);
+                                                            strFol = strFol.Remove(0, iSeparator + 1);
                                                         }
                                                         else
                                                         {
-                                                            int sFolderTypeMail = strFol.IndexOf('!', 0);
-                                                            if (sFolderTypeMail != -1)
+                                                            int iSuffixPos = strFol.IndexOf('!', 0);
+                                                            if (iSuffixPos != -1)
                                                             {
-                                                                strFol = strFol.Remove(sFolderTypeMail, strFol.Length - sFolderTypeMail);
+                                                                strFol = strFol.Remove(iSuffixPos, strFol.Length - iSuffixPos);
                                                             }
                                                             String newFol = strFol;
 
@@ -579,9 +578,9 @@ namespace ZimbraConverterWizard
                                                             {
                                                                 String strIMAPSubFolder = folderPath + "/" + newFol;
 
-                                                                if (clientIMAP.ExistFolder(strIMAPSubFolder) == false)
+                                                                if (clientImap.ExistFolder(strIMAPSubFolder) == false)
                                                                 {
-                                                                    clientIMAP.CreateFolder(strIMAPSubFolder);
+                                                                    clientImap.CreateFolder(strIMAPSubFolder);
                                                                     folderPath = folderPath + '/' + newFol;
                                                                 }
                                                                 else
@@ -621,8 +620,8 @@ namespace ZimbraConverterWizard
                                                 // The count is read before the append, so it lags
                                                 // the server by one message. If the read fails it
                                                 // stays at 0, which resets that folder's cap count.
-                                                ImapFolderInfo fileInfo1 = clientIMAP.GetFolderInfo(folderPath);
-                                                iCount = fileInfo1.TotalMessageCount;
+                                                ImapFolderInfo folderInfo = clientImap.GetFolderInfo(folderPath);
+                                                iCount = folderInfo.TotalMessageCount;
                                             }
                                             catch { }
                                         }
@@ -659,7 +658,7 @@ namespace ZimbraConverterWizard
 
                                             // Moves to a fresh TmpFile name, so attachments that
                                             // follow can no longer find this message.
-                                            temp = temp + 1;
+                                            iTmpFileNumber = iTmpFileNumber + 1;
                                             addProgressMax(iCount + 1);
 
                                             bool bCanSave = false;
@@ -691,12 +690,11 @@ namespace ZimbraConverterWizard
 
                                                 MapiMessage tmpmapiMsg = MapiMessage.FromMailMessage(tmpMailMessage, MapiConversionOptions.UnicodeFormat);
 
-                                                MailMessage finalMsgToSave = tmpMailMessage;
                                                 if (iSavingType == 11)
                                                 {
                                                     try
                                                     {
-                                                        clientIMAP.AppendMessage(folderPath, finalMsgToSave);
+                                                        clientImap.AppendMessage(folderPath, tmpMailMessage);
                                                     }
                                                     catch (Exception ex)
                                                     {
@@ -776,7 +774,7 @@ namespace ZimbraConverterWizard
         {
             try
             {
-                string tmpStr;
+                string message;
                 MessageBoxButtons buttons;
                 DialogResult result;
 
@@ -787,10 +785,10 @@ namespace ZimbraConverterWizard
                     if (this.workerThread != null)
                         this.workerThread.Suspend();
 
-                    tmpStr = "Are you sure to stop the work and close the window?";
+                    message = "Are you sure to stop the work and close the window?";
                     buttons = MessageBoxButtons.OK;
 
-                    result = MessageBox.Show(tmpStr, this.DialogTitle, buttons, MessageBoxIcon.Exclamation);
+                    result = MessageBox.Show(message, this.DialogTitle, buttons, MessageBoxIcon.Exclamation);
 
                     if (this.workerThread != null)
                         this.workerThread.Resume();
@@ -799,19 +797,19 @@ namespace ZimbraConverterWizard
                     return;
                 }
 
-                tmpStr = "Are You Sure to Cancel the Process ?";
+                message = "Are You Sure to Cancel the Process ?";
                 buttons = MessageBoxButtons.YesNo;
 
-                result = MessageBox.Show(tmpStr, this.DialogTitle, buttons, MessageBoxIcon.Question);
+                result = MessageBox.Show(message, this.DialogTitle, buttons, MessageBoxIcon.Question);
 
                 if (result == DialogResult.Yes)
                 {
                     // On confirmation, every process whose name contains "gtvc_outport_enu" is
                     // killed before the window closes.
-                    Process[] process = Process.GetProcesses();
-                    for (int iProcess = 0; iProcess < process.Length; iProcess++)
+                    Process[] processes = Process.GetProcesses();
+                    for (int iProcess = 0; iProcess < processes.Length; iProcess++)
                     {
-                        Process currentProcess = process[iProcess];
+                        Process currentProcess = processes[iProcess];
 
                         string currentProcessName = currentProcess.ProcessName.ToLower();
 
@@ -854,7 +852,7 @@ namespace ZimbraConverterWizard
         {
         }
 
-        public void Add1(TreeNode treeNodes, string strSource, int iImage, int yImage)
+        public void AddNode(TreeNode treeNodes, string strSource, int iImage, int iSelectedImage)
         {
             // This line dereferences the field before the null check on the next line, so that
             // check never protects it.
@@ -863,14 +861,14 @@ namespace ZimbraConverterWizard
             // node goes under treeNodes.
             if (loadingItemLabel != null && FolderTree.Nodes.Count == 0)
             {
-                LastAddedNode = FolderTree.Nodes.Add(strSource, strSource, iImage, yImage);
+                LastAddedNode = FolderTree.Nodes.Add(strSource, strSource, iImage, iSelectedImage);
                 this.FolderTree.SelectedNode =
                     this.FolderTree.Nodes[0];
                 this.FolderTree.Focus();
             }
             else
             {
-                LastAddedNode = treeNodes.Nodes.Add(strSource, strSource, iImage, yImage);
+                LastAddedNode = treeNodes.Nodes.Add(strSource, strSource, iImage, iSelectedImage);
             }
             FolderTree.ExpandAll();
         }

@@ -77,7 +77,7 @@ namespace ZimbraConverterWizard
             this.sourceBrowseButton.Name = "sourceBrowseButton";
             this.sourceBrowseButton.Size = new System.Drawing.Size(80, 24);
             this.sourceBrowseButton.Text = "Browse...";
-            this.sourceBrowseButton.Click += new System.EventHandler(this.OnBrowseClick2);
+            this.sourceBrowseButton.Click += new System.EventHandler(this.OnSourceBrowseClick);
             //
             // loadButton
             //

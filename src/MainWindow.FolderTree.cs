@@ -21,22 +21,22 @@ namespace ZimbraConverterWizard
         /// filled from its entries, then subfolders holding archives are scanned recursively under
         /// their own nodes.
         /// </summary>
-        private void ScanDirectory(string _par, TreeNode _rtNode)
+        private void ScanDirectory(string folder, TreeNode parentNode)
         {
             try
             {
-                string zmf = Path.GetTempPath();
-                zmf += "\\idxy";
+                string workFolder = Path.GetTempPath();
+                workFolder += "\\idxy";
                 string newDir = string.Empty;
-                string[] dirs = Directory.GetFiles(_par, "*", SearchOption.TopDirectoryOnly);
-                for (int i = 0; i < dirs.Length; i++)
+                string[] paths = Directory.GetFiles(folder, "*", SearchOption.TopDirectoryOnly);
+                for (int i = 0; i < paths.Length; i++)
                 {
                     // Cancellation is checked before each archive and before each entry.
                     // Subfolders are still visited below, but each recursive scan stops at its own
                     // first check.
                     if (StopProcessing == true)
                         break;
-                    newDir = dirs[i];
+                    newDir = paths[i];
                     if (newDir.ToLower().EndsWith(".tgz"))
                     {
                         ArchiveCount++;
@@ -50,8 +50,8 @@ namespace ZimbraConverterWizard
                         }
                         // Control.Invoke waits for AddNode to finish on the UI thread, so
                         // LastAddedNode is read only after that call has returned.
-                        FolderTree.Invoke(new AddNodeHandler(AddNode), _rtNode, szName, 19, 20);
-                        TreeNode myszMainNode = LastAddedNode;
+                        FolderTree.Invoke(new AddNodeHandler(AddNode), parentNode, szName, 19, 20);
+                        TreeNode archiveNode = LastAddedNode;
                         try
                         {
                             using (Stream stream = File.OpenRead(newDir))
@@ -60,7 +60,7 @@ namespace ZimbraConverterWizard
                                 // the enclosing using block closes it.
                                 var reader = SharpCompress.Readers.ReaderFactory.Open(stream, new ReaderOptions { LeaveStreamOpen = true });
 
-                                bool conttinueSearch = false;
+                                bool useIndexContent = false;
                                 string content = string.Empty;
 
                                 int counter = 0;
@@ -77,7 +77,7 @@ namespace ZimbraConverterWizard
                                             {
                                                 // A single fixed temporary file is reused for every
                                                 // index entry, so it is deleted before each write.
-                                                string tempFile = zmf + "\\tempFile.xxx.txt";
+                                                string tempFile = workFolder + "\\tempFile.xxx.txt";
                                                 if (File.Exists(tempFile))
                                                     File.Delete(tempFile);
                                                 reader.WriteEntryToFile(tempFile, new ExtractionOptions { Overwrite = true });
@@ -87,7 +87,7 @@ namespace ZimbraConverterWizard
                                                     // exists after extraction. Because of this, a failed
                                                     // write never hands stale or empty text to the next
                                                     // entry.
-                                                    conttinueSearch = true;
+                                                    useIndexContent = true;
                                                     Byte[] bytes = File.ReadAllBytes(tempFile);
                                                     content = System.Text.Encoding.UTF8.GetString(bytes);
                                                     content = content.Replace("xmlns=\"http://www.zimbra.com/schema/mailbox/1.0\"", "");
@@ -109,15 +109,15 @@ namespace ZimbraConverterWizard
                                             // The flag is then cleared, so only that one entry is
                                             // affected. If extraction failed, the flag stays false
                                             // and the entry's own FilePath is used.
-                                            if (conttinueSearch == true)
+                                            if (useIndexContent == true)
                                             {
-                                                conttinueSearch = false;
+                                                useIndexContent = false;
                                                 szPath = content;
                                             }
 
                                             if (reader.Entry.IsDirectory)
                                             {
-                                                AddPathNodes(szPath, myszMainNode, -1);
+                                                AddPathNodes(szPath, archiveNode, -1);
                                             }
                                             else if (szPath.ToLower().EndsWith("%2fi.msg"))
                                             {
@@ -133,13 +133,13 @@ namespace ZimbraConverterWizard
                                                 // the whole entry.
                                                 try
                                                 {
-                                                    tempFile = zmf + "\\temMsgInfo.txt";
+                                                    tempFile = workFolder + "\\temMsgInfo.txt";
                                                     if (File.Exists(tempFile))
                                                         File.Delete(tempFile);
                                                 }
                                                 catch
                                                 {
-                                                    tempFile = zmf + "\\temMsgInfo" + counter.ToString() + ".txt";
+                                                    tempFile = workFolder + "\\temMsgInfo" + counter.ToString() + ".txt";
                                                     if (File.Exists(tempFile))
                                                         File.Delete(tempFile);
                                                 }
@@ -185,7 +185,7 @@ namespace ZimbraConverterWizard
                                                     {
                                                         szPath = szFolderPath;
                                                     }
-                                                    AddPathNodes(szPath, myszMainNode, iType);
+                                                    AddPathNodes(szPath, archiveNode, iType);
                                                 }
                                             }
                                         }
@@ -195,7 +195,7 @@ namespace ZimbraConverterWizard
                                 catch
                                 {
                                     LastAddedNode.ForeColor = Color.Red;
-                                    myszMainNode.ForeColor = Color.Red;
+                                    archiveNode.ForeColor = Color.Red;
                                 }
                             }
                         }
@@ -205,10 +205,10 @@ namespace ZimbraConverterWizard
                 }
 
                 newDir = string.Empty;
-                dirs = Directory.GetDirectories(_par, "*", SearchOption.TopDirectoryOnly);
-                for (int i = 0; i < dirs.Length; i++)
+                paths = Directory.GetDirectories(folder, "*", SearchOption.TopDirectoryOnly);
+                for (int i = 0; i < paths.Length; i++)
                 {
-                    newDir = dirs[i];
+                    newDir = paths[i];
                     string szName = string.Empty;
                     int lastPos = newDir.ToString().LastIndexOf(Path.DirectorySeparatorChar);
                     if (lastPos != -1)
@@ -218,30 +218,30 @@ namespace ZimbraConverterWizard
                     // A subfolder gets a node only if a .tgz exists somewhere beneath it at any
                     // depth. Folders without one, or that cannot be listed, are left out of the
                     // tree entirely.
-                    string[] fileInfo = new string[0];
+                    string[] files = new string[0];
                     try
                     {
-                        fileInfo = Directory.GetFiles(newDir, "*", SearchOption.AllDirectories);
+                        files = Directory.GetFiles(newDir, "*", SearchOption.AllDirectories);
                     }
                     catch { }
 
-                    if (fileInfo.Length > 0)
+                    if (files.Length > 0)
                     {
-                        bool bSearch = false;
-                        for (int x = 0; x < fileInfo.Length; x++)
+                        bool bHasArchive = false;
+                        for (int x = 0; x < files.Length; x++)
                         {
-                            string fileName = fileInfo[x];
+                            string fileName = files[x];
                             if (fileName.ToLower().EndsWith(".tgz"))
                             {
-                                bSearch = true;
+                                bHasArchive = true;
                                 break;
                             }
                         }
-                        if (bSearch)
+                        if (bHasArchive)
                         {
-                            FolderTree.Invoke(new AddNodeHandler(AddNode), _rtNode, szName, 6, 6);
-                            TreeNode myszMainNode = LastAddedNode;
-                            ScanDirectory(newDir, myszMainNode);
+                            FolderTree.Invoke(new AddNodeHandler(AddNode), parentNode, szName, 6, 6);
+                            TreeNode folderNode = LastAddedNode;
+                            ScanDirectory(newDir, folderNode);
                         }
                     }
                 }
@@ -251,46 +251,46 @@ namespace ZimbraConverterWizard
             }
         }
 
-        private void AddPathNodes(string _Par, TreeNode _rtNode, int _type)
+        private void AddPathNodes(string path, TreeNode parentNode, int type)
         {
             try
             {
 
-                string szToken = _Par;
+                string szToken = path;
 
-                string szRetData = string.Empty;
+                string szSegment = string.Empty;
                 bool isSplit = true;
                 while (isSplit)
                 {
                     // This splits on the first '/' only. The first segment becomes a child of
-                    // _rtNode, and the rest is handled by a recursive call under that child. For
+                    // parentNode, and the rest is handled by a recursive call under that child. For
                     // example, "Calendar/Work" adds "Calendar" and then "Work" beneath it.
-                    int iExitGroup = szToken.IndexOf('/', 0);
-                    if (iExitGroup != -1)
+                    int iSlash = szToken.IndexOf('/', 0);
+                    if (iSlash != -1)
                     {
                         isSplit = true;
-                        szRetData = szToken.Substring(0, iExitGroup);
+                        szSegment = szToken.Substring(0, iSlash);
                     }
                     else
                     {
                         isSplit = false;
-                        szRetData = szToken;
+                        szSegment = szToken;
                     }
                     // An "INBOX" segment ends the call. Neither it nor anything below it gets a
                     // node.
-                    if (szRetData == "INBOX")
+                    if (szSegment == "INBOX")
                         return;
-                    string dir = szRetData;
+                    string dir = szSegment;
 
 
                     // Recursive call or goes to next directory
                     int newType = 6;
-                    if (((_type == 6) || (dir.ToLower().Trim().Contains("calendar") || dir.ToLower().Trim().Contains("appointment") || dir.ToLower().Trim().Contains("meeting") || dir.ToLower().Trim().Contains("task")))
+                    if (((type == 6) || (dir.ToLower().Trim().Contains("calendar") || dir.ToLower().Trim().Contains("appointment") || dir.ToLower().Trim().Contains("meeting") || dir.ToLower().Trim().Contains("task")))
                      && !(dir.ToLower().Trim().Contains("mailbox")))
                     {
                         newType = 3;
                     }
-                    else if (((_type == 11) || dir.ToLower().Trim().Contains("sent_item")) && !dir.ToLower().Trim().Contains("mailbox"))
+                    else if (((type == 11) || dir.ToLower().Trim().Contains("sent_item")) && !dir.ToLower().Trim().Contains("mailbox"))
                     {
                         newType = 2;
                     }
@@ -314,7 +314,7 @@ namespace ZimbraConverterWizard
                     {
                         newType = 13;
                     }
-                    else if ((_type == 15) || (dir.ToLower().Trim().Contains("junk-e-mail")))
+                    else if ((type == 15) || (dir.ToLower().Trim().Contains("junk-e-mail")))
                     {
                         newType = 18;
                     }
@@ -323,23 +323,23 @@ namespace ZimbraConverterWizard
                     // Reusing an existing child keyed by dir keeps repeated paths from many
                     // entries from duplicating folders. This only holds while nodes are added with
                     // dir as their key.
-                    if (!_rtNode.Nodes.ContainsKey(dir))
+                    if (!parentNode.Nodes.ContainsKey(dir))
                     {
-                        FolderTree.Invoke(new AddNodeHandler(AddNode), _rtNode, dir, newType, newType);
+                        FolderTree.Invoke(new AddNodeHandler(AddNode), parentNode, dir, newType, newType);
                         folderNode = LastAddedNode;
                     }
                     else
-                        folderNode = _rtNode.Nodes[dir];
+                        folderNode = parentNode.Nodes[dir];
 
                     if (isSplit == true)
                     {
-                        // szToken still equals _Par here, because the loop either returns after
+                        // szToken still equals path here, because the loop either returns after
                         // recursing or ends after its first pass. A trailing '/' leaves an empty
                         // remainder and stops the recursion.
-                        szToken = _Par.Remove(0, iExitGroup + 1);
+                        szToken = path.Remove(0, iSlash + 1);
                         if (szToken.Length > 0)
                         {
-                            AddPathNodes(szToken, folderNode, _type);
+                            AddPathNodes(szToken, folderNode, type);
                             return;
                         }
                         isSplit = false;
@@ -357,21 +357,21 @@ namespace ZimbraConverterWizard
         /// </summary>
         public void FillTree()
         {
-            string zmf = Path.GetTempPath();
-            zmf += "\\idxy";
+            string workFolder = Path.GetTempPath();
+            workFolder += "\\idxy";
             try
             {
                 // The work folder is wiped and recreated on each fill so files from an earlier
                 // scan are not read back. GetTempPath already ends in a backslash, and Windows
                 // accepts the doubled separator.
-                if (!Directory.Exists(zmf))
+                if (!Directory.Exists(workFolder))
                 {
-                    DirectoryInfo di = Directory.CreateDirectory(zmf);
+                    Directory.CreateDirectory(workFolder);
                 }
                 else
                 {
-                    Directory.Delete(zmf, true);
-                    DirectoryInfo di = Directory.CreateDirectory(zmf);
+                    Directory.Delete(workFolder, true);
+                    Directory.CreateDirectory(workFolder);
                 }
             }
             catch { }
@@ -381,15 +381,15 @@ namespace ZimbraConverterWizard
                 {
                     ArchiveCount = 0;
                     FolderTree.Invoke(new AddNodeHandler(AddNode), null, strSourceDirectory, 0, 0);
-                    TreeNode myszMainNode = LastAddedNode;
-                    ScanDirectory(strSourceDirectory, myszMainNode);
+                    TreeNode rootNode = LastAddedNode;
+                    ScanDirectory(strSourceDirectory, rootNode);
                     FinishLoading();
                 }
                 else
                 {
                     string szFolder = string.Empty;
                     string[] strArr = ArchiveFileDialog.FileNames;
-                    int count = strArr.Length - 0;
+                    int count = strArr.Length;
                     if (strArr.Length > 0)
                     {
                         string m_szFolders = string.Empty;
@@ -401,7 +401,7 @@ namespace ZimbraConverterWizard
                             m_szFolders = strArr[0].ToString().Substring(0, lastPos1 + 1);
                             strSourceDirectory = strArr[0].ToString().Substring(0, lastPos1);
                             FolderTree.Invoke(new AddNodeHandler(AddNode), null, strSourceDirectory, 0, 0);
-                            TreeNode myszMainNode = LastAddedNode;
+                            TreeNode rootNode = LastAddedNode;
                             for (int i = 0; i < count; i++)
                             {
                                 szFolder = strArr[i];
@@ -420,8 +420,8 @@ namespace ZimbraConverterWizard
                                         szName = szName.Replace(".tgz.", "");
                                 }
 
-                                FolderTree.Invoke(new AddNodeHandler(AddNode), myszMainNode, szName, 19, 20);
-                                TreeNode myszMainNode1 = LastAddedNode;
+                                FolderTree.Invoke(new AddNodeHandler(AddNode), rootNode, szName, 19, 20);
+                                TreeNode archiveNode = LastAddedNode;
 
                                 // An archive that cannot be opened or read is skipped, so
                                 // the archives after it still load.
@@ -431,7 +431,7 @@ namespace ZimbraConverterWizard
                                     {
                                         var reader = SharpCompress.Readers.ReaderFactory.Open(stream, new ReaderOptions { LeaveStreamOpen = true });
 
-                                        bool conttinueSearch = false;
+                                        bool useIndexContent = false;
                                         string content = string.Empty;
 
 
@@ -449,13 +449,13 @@ namespace ZimbraConverterWizard
                                                     if (reader.Entry.Key.ToLower().EndsWith("index.llb.xml"))
                                                     {
 
-                                                        string tempFile = zmf + "\\tempFile.xxx.txt";
+                                                        string tempFile = workFolder + "\\tempFile.xxx.txt";
                                                         if (File.Exists(tempFile))
                                                             File.Delete(tempFile);
                                                         reader.WriteEntryToFile(tempFile, new ExtractionOptions { Overwrite = true });
                                                         if (File.Exists(tempFile))
                                                         {
-                                                            conttinueSearch = true;
+                                                            useIndexContent = true;
                                                             Byte[] bytes = File.ReadAllBytes(tempFile);
                                                             content = System.Text.Encoding.UTF8.GetString(bytes);
                                                             content = content.Replace("xmlns=\"http://www.zimbra.com/schema/mailbox/1.0\"", "");
@@ -468,15 +468,15 @@ namespace ZimbraConverterWizard
                                                 try
                                                 {
                                                     string szPath = reader.Entry.Key;
-                                                    if (conttinueSearch == true)
+                                                    if (useIndexContent == true)
                                                     {
-                                                        conttinueSearch = false;
+                                                        useIndexContent = false;
                                                         szPath = content;
                                                     }
 
                                                     if (reader.Entry.IsDirectory)
                                                     {
-                                                        AddPathNodes(szPath, myszMainNode1, -1);
+                                                        AddPathNodes(szPath, archiveNode, -1);
                                                     }
                                                     else if (szPath.ToLower().EndsWith("%2fi.msg"))
                                                     {
@@ -486,13 +486,13 @@ namespace ZimbraConverterWizard
                                                         string tempFile = string.Empty;
                                                         try
                                                         {
-                                                            tempFile = zmf + "\\temMsgInfo.txt";
+                                                            tempFile = workFolder + "\\temMsgInfo.txt";
                                                             if (File.Exists(tempFile))
                                                                 File.Delete(tempFile);
                                                         }
                                                         catch
                                                         {
-                                                            tempFile = zmf + "\\temMsgInfo" + counter.ToString() + ".txt";
+                                                            tempFile = workFolder + "\\temMsgInfo" + counter.ToString() + ".txt";
                                                             if (File.Exists(tempFile))
                                                                 File.Delete(tempFile);
                                                         }
@@ -527,7 +527,7 @@ namespace ZimbraConverterWizard
                                                             {
                                                                 szPath = szFolderPath;
                                                             }
-                                                            AddPathNodes(szPath, myszMainNode1, iType);
+                                                            AddPathNodes(szPath, archiveNode, iType);
                                                         }
                                                     }
                                                 }
@@ -537,7 +537,7 @@ namespace ZimbraConverterWizard
                                         catch
                                         {
                                             LastAddedNode.ForeColor = Color.Red;
-                                            myszMainNode1.ForeColor = Color.Red;
+                                            archiveNode.ForeColor = Color.Red;
                                         }
                                     }
                                 }
@@ -648,7 +648,7 @@ namespace ZimbraConverterWizard
         }
 
 
-        private void OnBrowseClick2(object sender, EventArgs e)
+        private void OnSourceBrowseClick(object sender, EventArgs e)
         {
             try
             {
@@ -660,7 +660,6 @@ namespace ZimbraConverterWizard
                 {
                     UseSelectedFiles = true;
                     string[] strArr = ArchiveFileDialog.FileNames;
-                    int count = strArr.Length - 0;
                     if (strArr.Length > 0)
                     {
                         // The text box shows the folder of the first selected file.

@@ -50,7 +50,7 @@ namespace ZimbraConverterWizard
                 {
                     if (!System.IO.Directory.Exists(strLocaltmpPath))
                     {
-                        System.IO.DirectoryInfo di = System.IO.Directory.CreateDirectory(strLocaltmpPath);
+                        System.IO.Directory.CreateDirectory(strLocaltmpPath);
                     }
                     else
                     {

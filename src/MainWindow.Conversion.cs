@@ -35,7 +35,7 @@ namespace ZimbraConverterWizard
                 String timeStamp = todaysDate.ToString("yyyy_MM_dd_HH_mm_ss");
                 string topLvlFolderName = string.Empty;
                 topLvlFolderName = "YahooConv" + "_" + timeStamp;
-                // The text box carries the top-level folder name to ConvertMboxFiles, which reads
+                // The text box carries the top-level folder name to ConvertArchiveFiles, which reads
                 // it back to build each mailbox's subfolder path. This runs on the worker, so the
                 // text is set on the UI thread.
                 Invoke(new RefreshHandler(() => outputPathTextBox.Text = topLvlFolderName));
@@ -66,7 +66,7 @@ namespace ZimbraConverterWizard
                     }
 
                     // 15000 ms is 15 seconds for the sign-in check. The upload client in
-                    // ConvertMboxFiles uses 400000 ms, about 6.7 minutes.
+                    // ConvertArchiveFiles uses 400000 ms, about 6.7 minutes.
                     imapClient.Timeout = 15000;
                     imapClient.ConnectionTimeout = 15000;
                     // This is the first server call, so a failed sign-in or a timeout throws here
@@ -143,7 +143,7 @@ namespace ZimbraConverterWizard
 				else
 				{
 					convertButton.Enabled = true;
-					workerThread = new Thread(new ThreadStart(ConvertMboxFiles));
+					workerThread = new Thread(new ThreadStart(ConvertArchiveFiles));
 
 					if (workerThread != null)
 					{
@@ -369,11 +369,11 @@ namespace ZimbraConverterWizard
 
 			return (filename);
 		}
-		private void ConvertMboxFiles()
+		private void ConvertArchiveFiles()
 		{
 			try
 			{
-				for (int i = 0; i < srcMboxFiles.Count; i++)
+				for (int i = 0; i < srcArchiveFiles.Count; i++)
 				{
 					ImapClient client = null;
 					try
@@ -395,10 +395,10 @@ namespace ZimbraConverterWizard
 						// archiveName is the file name without its extension, so "D:\mail\Work.mbx"
 						// gives "Work". Without a directory separator it stays empty and the path
 						// ends in "/".
-						int lastSlash = srcMboxFiles[i].ToString().LastIndexOf(Path.DirectorySeparatorChar);
+						int lastSlash = srcArchiveFiles[i].ToString().LastIndexOf(Path.DirectorySeparatorChar);
 						if (lastSlash != -1)
 						{
-							archiveName = srcMboxFiles[i].ToString().Substring(lastSlash + 1);
+							archiveName = srcArchiveFiles[i].ToString().Substring(lastSlash + 1);
 							archiveName = Path.GetFileNameWithoutExtension(archiveName);
 						}
 
@@ -410,7 +410,7 @@ namespace ZimbraConverterWizard
 						{
 							client.CreateFolder(importFolder);
 						}
-						ReadFolderStructure(11, null, importFolder, srcMboxFiles[i].ToString(), archiveName, client);
+						ReadFolderStructure(11, null, importFolder, srcArchiveFiles[i].ToString(), archiveName, client);
 						try
 						{
 							client.Dispose();

@@ -27,7 +27,7 @@ namespace ZimbraConverterWizard
         private int nameFormatIndex;
         private string connectionStatus;
         /// <summary>Paths of the archives to convert, filled by PopulateDataStoreItems.</summary>
-        private List<string> srcMboxFiles = new List<string>();
+        private List<string> srcArchiveFiles = new List<string>();
         /// <summary>Set to ask a running conversion to stop.</summary>
         private volatile bool isProcessing;
         private PersonalStorage pstStorage;
@@ -56,32 +56,32 @@ namespace ZimbraConverterWizard
         }
 
         /// <summary>
-        /// Fills srcMboxFiles with the archives picked in ArchiveFileDialog, or else with every .tgz
+        /// Fills srcArchiveFiles with the archives picked in ArchiveFileDialog, or else with every .tgz
         /// under the folder typed in SourcePathTextBox. Returns false when there are none.
         /// </summary>
         private bool PopulateDataStoreItems()
         {
-            srcMboxFiles.Clear();
+            srcArchiveFiles.Clear();
             if (UseSelectedFiles)
-                srcMboxFiles.AddRange(ArchiveFileDialog.FileNames);
+                srcArchiveFiles.AddRange(ArchiveFileDialog.FileNames);
             else
             {
                 strSourceDirectory = SourcePathTextBox.Text.Trim();
                 if (Directory.Exists(strSourceDirectory))
                     AddArchives(strSourceDirectory);
             }
-            return srcMboxFiles.Count > 0;
+            return srcArchiveFiles.Count > 0;
         }
 
         /// <summary>
-        /// Adds every .tgz in folder and its subfolders to srcMboxFiles; a folder that cannot be
+        /// Adds every .tgz in folder and its subfolders to srcArchiveFiles; a folder that cannot be
         /// listed is left out, as ScanDirectory leaves it out of the tree.
         /// </summary>
         private void AddArchives(string folder)
         {
             try
             {
-                srcMboxFiles.AddRange(Directory.GetFiles(folder).Where(file => file.ToLower().EndsWith(".tgz")));
+                srcArchiveFiles.AddRange(Directory.GetFiles(folder).Where(file => file.ToLower().EndsWith(".tgz")));
                 foreach (string subfolder in Directory.GetDirectories(folder))
                     AddArchives(subfolder);
             }
@@ -261,7 +261,7 @@ namespace ZimbraConverterWizard
 
         private void btMigrate_Click(object sender, EventArgs e)
         {
-            bool result = PopulateDataStoreItems();
+            PopulateDataStoreItems();
             // Runs after the data store is populated, whatever result it returned.
             LoadFoldersInTree();
         }

@@ -833,7 +833,7 @@ namespace ZimbraConverterWizard
             {
                 Process ps = Process.Start("LogViewer.exe", this.outputDirectory);
                 ps.WaitForExit();
-                SaveRetensionTimeToXML();
+                SaveRetentionTimeToXML();
                 SaveToXMLFile();
             }
         }

@@ -208,7 +208,7 @@ namespace ZimbraConverterWizard
         }
 
         /// <summary>Writes the log's retention time, now, into the settings file.</summary>
-        private void SaveRetensionTimeToXML()
+        private void SaveRetentionTimeToXML()
         {
             SaveSettings(new XElement("RetentionTime", DateTime.Now.ToString("o")));
         }
